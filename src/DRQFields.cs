@@ -164,6 +164,9 @@ public class DRQFields : IDisposable
             // one call.
             sbyte* Lower_local = Module.GetCharfromString(lower);
             sbyte* Upper_local = Module.GetCharfromString(Upper);
+            if (ft06x == null) {
+                StartRecord();
+            }
 
             Module.cvy(ft06x, (byte*)Lower_local, (byte*)Upper_local);
 
@@ -501,6 +504,7 @@ public class DRQFields : IDisposable
             }
 
             Module.ddo(Module.characterPool);
+            StartRecord();
         }
         
         public unsafe CPCBuffer FixedAddressInfo

@@ -4,410 +4,462 @@ using System.Security;
 
 internal partial class Module
 {
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int fclose(_iobuf* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void delete(void* p0);
+    public unsafe static void delete(void* p0)
+    {
+        NativeMemory.Free(p0);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint fwrite(void* p0, uint p1, uint p2, _iobuf* p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint fread(void* p0, uint p1, uint p2, _iobuf* p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void* dha(uint p0);
+    public unsafe static void* dha(uint p0)
+    {
+        return NativeMemory.AllocZeroed(p0);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern _iobuf* fopen(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int ftell(_iobuf* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void* @new(uint p0);
+    public unsafe static void* @new(uint p0)
+    {
+        return NativeMemory.AllocZeroed(p0);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int fseek(_iobuf* p0, int p1, int p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int atoi(sbyte* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* memcpy(void* p0, void* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strcat(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strcpy(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint strlen(sbyte* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strncat(sbyte* p0, sbyte* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* memset(void* p0, int p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void dhb(std.af* p0);
+    public unsafe static void dhb(std.af* p0)
+    {
+        // ~ofstream: closes the file if it is still open.
+        Module.dhe(p0);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.ab* dhc(std.ab* p0, sbyte* p1, int p2);
+    public unsafe static std.ab* dhc(std.ab* p0, sbyte* p1, int p2)
+    {
+        // ostream::write
+        Module.fwrite(p1, 1u, (uint)p2, p0->File);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+        return p0;
+    }
+
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.af* dhd(std.af* p0, sbyte* p1, int p2, int p3, int p4);
+    public unsafe static std.af* dhd(std.af* p0, sbyte* p1, int p2, int p3, int p4)
+    {
+        // ofstream: opens the named file for writing; the stream holds the C FILE.
+        sbyte* mode = stackalloc sbyte[2] { 119, 0 };
+        p0->File = Module.fopen(p1, mode);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+        return p0;
+    }
+
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void dhe(std.af* p0);
+    public unsafe static void dhe(std.af* p0)
+    {
+        // close
+        if (p0->File != null) {
+            Module.fclose(p0->File);
+            p0->File = null;
+        }
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void dhf(void* p0);
+    public unsafe static void dhf(void* p0)
+    {
+        NativeMemory.Free(p0);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int memcmp(void* p0, void* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int stat(sbyte* p0, stat* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int strcmp(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int strncmp(sbyte* p0, sbyte* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strncpy(sbyte* p0, sbyte* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern sbyte* strupr(sbyte* p0);
+    public unsafe static sbyte* strupr(sbyte* p0)
+    {
+        // MS CRT strupr: upper-cases the string in place.
+        for (sbyte* ptr = p0; *ptr != 0; ptr += 1) {
+            *ptr = (sbyte)toupper(*ptr);
+        }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+        return p0;
+    }
+
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public static extern int __CxxQueryExceptionSize();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int __CxxDetectRethrow(void* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint strftime(sbyte* p0, uint p1, sbyte* p2, tm* p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern tm* localtime(int* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int time(int* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strchr(sbyte* p0, int p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* dhg(std.ios_base* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public static extern void exit(int p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.ab* dhh(std.ab* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int GetVersionExA(_OSVERSIONINFOA* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int InterlockedExchange(int* p0, int p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetACP();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int GetLocaleInfoA(uint p0, uint p1, sbyte* p2, int p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetThreadLocale();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int MultiByteToWideChar(uint p0, uint p1, sbyte* p2, int p3, ushort* p4, int p5);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int lstrlenW(ushort* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("ucrtbase")]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _resetstkoflw();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int WideCharToMultiByte(uint p0, uint p1, ushort* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int lstrlenA(sbyte* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("oleaut32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void SysFreeString(ushort* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint wcstombs(sbyte* p0, ushort* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* malloc(uint p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void free(void* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void RaiseException(uint p0, uint p1, uint p2, uint* p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetLastError();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [return: MarshalAs(UnmanagedType.U1)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern bool dhi(std.af* p0);
+    public unsafe static bool dhi(std.af* p0)
+    {
+        // is_open
+        return p0->File != null;
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [return: MarshalAs(UnmanagedType.U1)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern bool dhk(std.cc* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.cc* dhl(std.cc* p0, sbyte* p1, int p2, int p3, int p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void dhm(std.cc* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern sbyte* itoa(int p0, sbyte* p1, int p2);
+    public unsafe static sbyte* itoa(int p0, sbyte* p1, int p2)
+    {
+        // MS CRT itoa: the value in the given base, written into p1.
+        byte[] text = System.Text.Encoding.ASCII.GetBytes(System.Convert.ToString(p0, p2).ToUpperInvariant());
+        Marshal.Copy(text, 0, (nint)p1, text.Length);
+        *(p1 + text.Length) = 0;
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+        return p1;
+    }
+
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.bi* dhn(std.ab* p0, std.bi* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.ab* dho(std.ab* p0, sbyte p1);
+    public unsafe static std.ab* dho(std.ab* p0, sbyte p1)
+    {
+        // ostream::put
+        Module.fwrite(&p1, 1u, 1u, p0->File);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+        return p0;
+    }
+
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strstr(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int dhp(std.ios_base* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.ad* dhq(std.ad* p0, sbyte* p1, int p2, sbyte p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* strrchr(sbyte* p0, int p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public static extern int toupper(int p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void dhr(std.cc* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.ad* dhs(std.ad* p0, sbyte* p1, int p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [return: MarshalAs(UnmanagedType.U1)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern bool dht(std.ios_base* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void dhu(std.cc* p0, sbyte* p1, int p2, int p3);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern std.cc* dhl(std.cc* p0, int p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public static extern int clock();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int atol(sbyte* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.ab* dhv(std.ab* p0);
+    public unsafe static std.ab* dhv(std.ab* p0)
+    {
+        // endl: a new line.
+        return Module.dho(p0, 10);
+    }
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public static extern void abort();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("libc")]
     [SuppressUnmanagedCodeSecurity]
     public static extern int tolower(int p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public static extern void dhw();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int InterlockedIncrement(int* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int InterlockedDecrement(int* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("ole32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int CoCreateInstance(_GUID* p0, IUnknown* p1, uint p2, _GUID* p3, void** p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("oleaut32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int RegisterTypeLib(ITypeLib* p0, ushort* p1, ushort* p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("ucrtbase")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern ushort* wcsncpy(ushort* p0, ushort* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("oleaut32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern ushort* SysAllocString(ushort* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("oleaut32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int LoadTypeLib(ushort* p0, ITypeLib** p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* lstrcpyA(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("shlwapi")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* PathFindExtensionA(sbyte* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("advapi32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int RegQueryInfoKeyA(HKEY__* p0, sbyte* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, uint* p8, uint* p9, uint* p10, _FILETIME* p11);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* lstrcatA(sbyte* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("ole32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int StringFromGUID2(_GUID* p0, ushort* p1, int p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("advapi32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int RegDeleteKeyA(HKEY__* p0, sbyte* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("advapi32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int RegCloseKey(HKEY__* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("advapi32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int RegOpenKeyExA(HKEY__* p0, sbyte* p1, uint p2, uint p3, HKEY__** p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("oleaut32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int UnRegisterTypeLib(_GUID* p0, ushort p1, ushort p2, uint p3, int p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void EnterCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("kernel32")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void LeaveCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int dhx(void* p0, uint p1, void* p2);
 
@@ -616,36 +668,36 @@ internal partial class Module
     /// </summary>
     public unsafe static Directory* cly(Directory* l)
     {
-        *(int*)((nint)l + 12) = 0;
-        *(int*)((nint)l + 16) = 0;
-        *(int*)((nint)l + 20) = 0;
-        *(int*)((nint)l + 24) = 0;
-        *(int*)((nint)l + 28) = 0;
-        *(int*)((nint)l + 32) = 0;
-        *(int*)((nint)l + 36) = 0;
-        *(int*)((nint)l + 40) = 0;
-        *(int*)((nint)l + 44) = 0;
-        *(int*)((nint)l + 48) = 0;
-        *(int*)((nint)l + 52) = 0;
-        *(int*)((nint)l + 56) = 0;
-        *(int*)((nint)l + 60) = 0;
-        *(int*)((nint)l + 64) = 0;
-        *(int*)((nint)l + 68) = 0;
-        *(int*)((nint)l + 72) = 0;
-        *(int*)((nint)l + 76) = 0;
-        *(int*)((nint)l + 108) = 0;
-        *(int*)((nint)l + 80) = 0;
-        *(int*)((nint)l + 84) = 0;
-        *(int*)((nint)l + 88) = 0;
-        *(int*)((nint)l + 92) = 0;
-        *(int*)((nint)l + 96) = 0;
-        *(int*)((nint)l + 100) = 0;
-        *(int*)((nint)l + 104) = 0;
-        *(int*)((nint)l + 112) = 0;
-        *(int*)((nint)l + 116) = 0;
-        *(int*)((nint)l + 120) = 0;
-        *(int*)((nint)l + 124) = 0;
-        *(int*)((nint)l + 8) = 0;
+        *(nint*)((nint)l + 152) = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)((nint)l + 160) = 0;
+        *(nint*)((nint)l + 24) = 0;
+        *(nint*)((nint)l + 168) = 0;
+        *(nint*)((nint)l + 32) = 0;
+        *(nint*)((nint)l + 176) = 0;
+        *(nint*)((nint)l + 40) = 0;
+        *(nint*)((nint)l + 184) = 0;
+        *(nint*)((nint)l + 48) = 0;
+        *(nint*)((nint)l + 192) = 0;
+        *(nint*)((nint)l + 56) = 0;
+        *(nint*)((nint)l + 200) = 0;
+        *(nint*)((nint)l + 64) = 0;
+        *(nint*)((nint)l + 208) = 0;
+        *(nint*)((nint)l + 72) = 0;
+        *(nint*)((nint)l + 216) = 0;
+        *(nint*)((nint)l + 248) = 0;
+        *(nint*)((nint)l + 80) = 0;
+        *(nint*)((nint)l + 224) = 0;
+        *(nint*)((nint)l + 88) = 0;
+        *(nint*)((nint)l + 232) = 0;
+        *(nint*)((nint)l + 96) = 0;
+        *(nint*)((nint)l + 240) = 0;
+        *(nint*)((nint)l + 104) = 0;
+        *(nint*)((nint)l + 112) = 0;
+        *(nint*)((nint)l + 256) = 0;
+        *(nint*)((nint)l + 120) = 0;
+        *(nint*)((nint)l + 264) = 0;
+        *(nint*)((nint)l + 8) = 0;
 
         return l;
     }
@@ -654,21 +706,21 @@ internal partial class Module
     {
         // Closes the three file handles at +132, +4 and +0 when they are open. Each check avoids
         // calling fclose on a null handle.
-        if (*(int*)((nint)l + 132) != 0) {
+        if (*(nint*)((nint)l + 132) != 0) {
             Module.fclose(*(_iobuf**)((nint)l + 132));
         }
 
-        if (*(int*)((nint)l + 4) != 0) {
-            Module.fclose(*(_iobuf**)((nint)l + 4));
+        if (*(nint*)((nint)l + 144) != 0) {
+            Module.fclose(*(_iobuf**)((nint)l + 144));
         }
 
-        if (*(int*)l != 0) {
+        if (*(nint*)l != 0) {
             Module.fclose(*(_iobuf**)l);
         }
 
         // Every owned table is destroyed with flag 1, so its storage is released as well. Null
         // members, for tables that were never loaded, are skipped.
-        Directory.security_info* security = *(Directory.security_info**)((nint)l + 12);
+        Directory.security_info* security = *(Directory.security_info**)((nint)l + 152);
         if (security != null) {
             cmc(security, 1u);
         }
@@ -678,7 +730,7 @@ internal partial class Module
             cmd(acc1, 1u);
         }
 
-        COMM1* comm1 = *(COMM1**)((nint)l + 20);
+        COMM1* comm1 = *(COMM1**)((nint)l + 160);
         if (comm1 != null) {
             cme(comm1, 1u);
         }
@@ -688,7 +740,7 @@ internal partial class Module
             cmf(comm2, 1u);
         }
 
-        COMM3* comm3 = *(COMM3**)((nint)l + 28);
+        COMM3* comm3 = *(COMM3**)((nint)l + 168);
         if (comm3 != null) {
             cmg(comm3, 1u);
         }
@@ -698,7 +750,7 @@ internal partial class Module
             cmh(comm4, 1u);
         }
 
-        COMM5* comm5 = *(COMM5**)((nint)l + 36);
+        COMM5* comm5 = *(COMM5**)((nint)l + 176);
         if (comm5 != null) {
             cmi(comm5, 1u);
         }
@@ -708,7 +760,7 @@ internal partial class Module
             cmj(dica, 1u);
         }
 
-        DICB* dicb = *(DICB**)((nint)l + 44);
+        DICB* dicb = *(DICB**)((nint)l + 184);
         if (dicb != null) {
             cmk(dicb, 1u);
         }
@@ -718,7 +770,7 @@ internal partial class Module
             cml(pcr2, 1u);
         }
 
-        RNG1* rng1 = *(RNG1**)((nint)l + 52);
+        RNG1* rng1 = *(RNG1**)((nint)l + 192);
         if (rng1 != null) {
             cmm(rng1, 1u);
         }
@@ -728,7 +780,7 @@ internal partial class Module
             cmn(rng2, 1u);
         }
 
-        SECA* seca = *(SECA**)((nint)l + 60);
+        SECA* seca = *(SECA**)((nint)l + 200);
         if (seca != null) {
             cmo(seca, 1u);
         }
@@ -738,7 +790,7 @@ internal partial class Module
             cmp(spl1, 1u);
         }
 
-        SPL2* spl2 = *(SPL2**)((nint)l + 68);
+        SPL2* spl2 = *(SPL2**)((nint)l + 208);
         if (spl2 != null) {
             cmq(spl2, 1u);
         }
@@ -748,12 +800,12 @@ internal partial class Module
             cmr(stn1, 1u);
         }
 
-        STN2* stn2 = *(STN2**)((nint)l + 76);
+        STN2* stn2 = *(STN2**)((nint)l + 216);
         if (stn2 != null) {
             cms(stn2, 1u);
         }
 
-        STN3* stn3 = *(STN3**)((nint)l + 108);
+        STN3* stn3 = *(STN3**)((nint)l + 248);
         if (stn3 != null) {
             cmt(stn3, 1u);
         }
@@ -763,7 +815,7 @@ internal partial class Module
             cmu(str1, 1u);
         }
 
-        STR2* str2 = *(STR2**)((nint)l + 84);
+        STR2* str2 = *(STR2**)((nint)l + 224);
         if (str2 != null) {
             cmv(str2, 1u);
         }
@@ -773,7 +825,7 @@ internal partial class Module
             cmw(str3, 1u);
         }
 
-        STR4* str4 = *(STR4**)((nint)l + 92);
+        STR4* str4 = *(STR4**)((nint)l + 232);
         if (str4 != null) {
             cmx(str4, 1u);
         }
@@ -783,7 +835,7 @@ internal partial class Module
             cmy(str5, 1u);
         }
 
-        SYN1* syn1 = *(SYN1**)((nint)l + 100);
+        SYN1* syn1 = *(SYN1**)((nint)l + 240);
         if (syn1 != null) {
             cmz(syn1, 1u);
         }
@@ -798,7 +850,7 @@ internal partial class Module
             cnb(lvr1, 1u);
         }
 
-        LVR2* lvr2 = *(LVR2**)((nint)l + 116);
+        LVR2* lvr2 = *(LVR2**)((nint)l + 256);
         if (lvr2 != null) {
             cnc(lvr2, 1u);
         }
@@ -808,7 +860,7 @@ internal partial class Module
             cnd(lvr3, 1u);
         }
 
-        LVR4* lvr4 = *(LVR4**)((nint)l + 124);
+        LVR4* lvr4 = *(LVR4**)((nint)l + 264);
         if (lvr4 != null) {
             cne(lvr4, 1u);
         }
@@ -819,6 +871,10 @@ internal partial class Module
         if (translators != null) {
             cnf(translators, 1u);
         }
+
+        Module.delete(l->Records);
+        Module.delete(l->Provinces);
+        Module.delete(l->ModificationNumber);
     }
 
     public unsafe static void* cmc(Directory.security_info* l, uint p)
@@ -1694,8 +1750,8 @@ internal partial class Module
 
     public unsafe static am* cqg(am* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1708,8 +1764,8 @@ internal partial class Module
 
     public unsafe static ar* cqi(ar* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1722,8 +1778,8 @@ internal partial class Module
 
     public unsafe static at* cqk(at* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1731,8 +1787,8 @@ internal partial class Module
 
     public unsafe static av* cql(av* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1740,8 +1796,8 @@ internal partial class Module
 
     public unsafe static ba* cqm(ba* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1749,8 +1805,8 @@ internal partial class Module
 
     public unsafe static be* cqn(be* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1771,8 +1827,8 @@ internal partial class Module
             ptr = *(Directory.CPC_entry**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -1788,8 +1844,8 @@ internal partial class Module
             ptr = *(Directory.Alternate_Streets**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static sbyte cqz(FT19* l)
@@ -2102,8 +2158,8 @@ internal partial class Module
             ptr = *(Directory.char_Object**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -2140,8 +2196,8 @@ internal partial class Module
 
     public unsafe static DRQ_IField* ctf(DRQ_IField* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 8) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 8) = 0;
         *(int*)((nint)l + 24) = 0;
         *(int*)((nint)l + 28) = 0;
 
@@ -2173,8 +2229,8 @@ internal partial class Module
     /// </summary>
     public unsafe static cz* ctq(cz* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2190,8 +2246,8 @@ internal partial class Module
 
     public unsafe static ks* cts(ks* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2225,8 +2281,8 @@ internal partial class Module
             ptr1 = *(DRQ_IField**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -2242,8 +2298,8 @@ internal partial class Module
             ptr1 = *(DRQ_IFile.header**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
         return;
     }
 
@@ -2257,8 +2313,8 @@ internal partial class Module
 
     public unsafe static kt* cug(kt* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2282,8 +2338,8 @@ internal partial class Module
             ptr1 = *(FT01s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void cul(FT02s* l)
@@ -2292,8 +2348,8 @@ internal partial class Module
 
     public unsafe static iw* cuo(iw* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2319,8 +2375,8 @@ internal partial class Module
             ptr1 = *(FT02s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -2378,8 +2434,8 @@ internal partial class Module
 
     public unsafe static ku* cuz(ku* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2405,8 +2461,8 @@ internal partial class Module
             ptr1 = *(FT03s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void cvg(av* l)
@@ -2419,8 +2475,8 @@ internal partial class Module
             ptr1 = *(Directory.synonym_additions**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void cvj(FT04s* l)
@@ -2460,8 +2516,8 @@ internal partial class Module
 
     public unsafe static kw* cvo(kw* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2482,8 +2538,8 @@ internal partial class Module
             ptr1 = *(FT04s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void cvu(outputstruct* l)
@@ -2530,28 +2586,28 @@ internal partial class Module
 
     public unsafe static void cwb(FT06* l)
     {
-        Module.delete(*(void**)((nint)l + 12));
+        Module.delete(*(void**)((nint)l + 1304));
         Module.delete(*(void**)((nint)l + 1088));
-        Module.delete(*(void**)((nint)l + 1092));
+        Module.delete(*(void**)((nint)l + 1312));
         Module.delete(*(void**)((nint)l + 1096));
-        Module.delete(*(void**)((nint)l + 1100));
+        Module.delete(*(void**)((nint)l + 1320));
         Module.delete(*(void**)((nint)l + 1104));
         Module.delete(*(void**)((nint)l + 16));
         Module.delete(*(void**)((nint)l + 24));
         Module.delete(*(void**)((nint)l + 32));
         Module.delete(*(void**)((nint)l + 744));
         Module.delete(*(void**)((nint)l + 1040));
-        Module.delete(*(void**)((nint)l + 1044));
+        Module.delete(*(void**)((nint)l + 1360));
         Module.delete(*(void**)((nint)l + 1048));
-        Module.delete(*(void**)((nint)l + 1052));
+        Module.delete(*(void**)((nint)l + 1368));
         Module.delete(*(void**)((nint)l + 1064));
-        Module.delete(*(void**)((nint)l + 1108));
+        Module.delete(*(void**)((nint)l + 1328));
         Module.delete(*(void**)((nint)l + 1112));
-        Module.delete(*(void**)((nint)l + 1116));
+        Module.delete(*(void**)((nint)l + 1336));
         Module.delete(*(void**)((nint)l + 1120));
-        Module.delete(*(void**)((nint)l + 1124));
+        Module.delete(*(void**)((nint)l + 1344));
         Module.delete(*(void**)((nint)l + 1128));
-        Module.delete(*(void**)((nint)l + 1132));
+        Module.delete(*(void**)((nint)l + 1352));
 
         kx* ptr = *(kx**)((nint)l + 1296);
         if (ptr != null) {
@@ -2788,8 +2844,8 @@ internal partial class Module
 
     public unsafe static la* cws(la* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2802,8 +2858,8 @@ internal partial class Module
 
     public unsafe static lb* cwu(lb* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2816,8 +2872,8 @@ internal partial class Module
 
     public unsafe static kx* cww(kx* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2830,8 +2886,8 @@ internal partial class Module
 
     public unsafe static ls* cwy(ls* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2852,8 +2908,8 @@ internal partial class Module
             ptr1 = *(FT06.record_table**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
         return;
     }
 
@@ -2870,8 +2926,8 @@ internal partial class Module
             ptr1 = *(FT06.word_table**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void cxf(kx* l)
@@ -2884,8 +2940,8 @@ internal partial class Module
             ptr1 = *(outputstruct**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -2901,8 +2957,8 @@ internal partial class Module
             ptr1 = *(ValueS**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static bool cxm(Directory.CPC_entry* l, Directory.CPC_entry* rhs)
@@ -3057,8 +3113,8 @@ internal partial class Module
 
     public unsafe static lu* cxz(lu* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3071,8 +3127,8 @@ internal partial class Module
 
     public unsafe static lt* cyb(lt* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3093,8 +3149,8 @@ internal partial class Module
             ptr1 = *(FT09s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -3110,8 +3166,8 @@ internal partial class Module
             ptr1 = *(FT08s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -3279,8 +3335,8 @@ internal partial class Module
 
     public unsafe static cr* cyv(cr* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3293,8 +3349,8 @@ internal partial class Module
 
     public unsafe static lw* cyx(lw* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3323,8 +3379,8 @@ internal partial class Module
             ptr1 = *(ft14word**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -3340,8 +3396,8 @@ internal partial class Module
             ptr1 = *(FT14s**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -3357,8 +3413,8 @@ internal partial class Module
             ptr1 = *(Directory.valid_alternates**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void czl(reconstruction_field* l)
@@ -3705,7 +3761,7 @@ internal partial class Module
             result = *(FT02s**)ft02;
             while (result != null) {
                 if (*(sbyte*)((nint)result + 20) == search_code) {
-                    return *(FT02s**)((nint)result + 36);
+                    return *(FT02s**)((nint)result + 40);
                 }
                 result = *(FT02s**)((nint)result + 32);
             }
@@ -3719,7 +3775,7 @@ internal partial class Module
                 return *(FT02s**)((nint)result + 32);
             }
 
-            result = *(FT02s**)((nint)result + 36);
+            result = *(FT02s**)((nint)result + 40);
         }
 
         return null;
@@ -3986,8 +4042,8 @@ internal partial class Module
 
     public unsafe static ct* dbl(ct* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4003,8 +4059,8 @@ internal partial class Module
 
     public unsafe static mg* dbn(mg* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4017,8 +4073,8 @@ internal partial class Module
 
     public unsafe static me* dbp(me* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4042,8 +4098,8 @@ internal partial class Module
             ptr1 = *(Messages**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -4064,8 +4120,8 @@ internal partial class Module
             ptr1 = *(validation_entry**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     /// <summary>
@@ -4082,8 +4138,8 @@ internal partial class Module
             ptr1 = *(user_word_block**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void* dbx(validation_entry* l, uint p)
@@ -4122,10 +4178,10 @@ internal partial class Module
 
     public unsafe static void dch(FT20* l)
     {
-        Module.ddd(*(mm**)((nint)l + 276));
+        Module.ddd(*(mm**)((nint)l + 304));
         Module.ddd(*(mm**)((nint)l + 280));
 
-        report* ptr = *(report**)((nint)l + 260);
+        report* ptr = *(report**)((nint)l + 288);
         if (ptr != null) {
             Module.dci(ptr, 1u);
         }
@@ -4135,7 +4191,7 @@ internal partial class Module
             Module.dci(ptr1, 1u);
         }
 
-        report* ptr2 = *(report**)((nint)l + 268);
+        report* ptr2 = *(report**)((nint)l + 296);
         if (ptr2 != null) {
             Module.dci(ptr2, 1u);
         }
@@ -4220,8 +4276,8 @@ internal partial class Module
 
     public unsafe static mm* dcx(mm* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4237,8 +4293,8 @@ internal partial class Module
 
     public unsafe static mp* dcz(mp* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4262,18 +4318,18 @@ internal partial class Module
             ptr1 = *(columns**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void ddd(mm* l)
     {
-        if (*(int*)l != 0) {
+        if (*(nint*)l != 0) {
             // Only the head node is removed and freed. Then the list object itself is released.
             columns* ptr = ddj(l, *(columns**)l);
             Module.delete(ptr);
-            *(int*)l = 0;
-            *(int*)((nint)l + 4) = 0;
+            *(nint*)l = 0;
+            *(nint*)((nint)l + 16) = 0;
         }
 
         mm* ptr1 = l;
@@ -4295,8 +4351,8 @@ internal partial class Module
             ptr1 = *(output_lines**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static void* ddi(mm* l, uint p)
@@ -4324,13 +4380,13 @@ internal partial class Module
         *(sbyte*)((nint)l + 12) = 0;
         // The pool starts as one 1 MB zeroed block. The field at +8 is the next free position.
         void* p = dha(1048576u);
-        *(void**)((nint)l + 4) = p;
+        *(void**)((nint)l + 24) = p;
 
-        Module.memset(*(void**)((nint)l + 4), 0, 1048576u);
+        Module.memset(*(void**)((nint)l + 24), 0, 1048576u);
 
-        *(int*)((nint)l + 8) = *(int*)((nint)l + 4);
+        *(nint*)((nint)l + 32) = *(nint*)((nint)l + 24);
         *(int*)l = 1048576;
-        *(int*)((nint)l + 20) = 0;
+        *(nint*)((nint)l + 40) = 0;
         *(int*)((nint)l + 16) = 0;
 
         return l;
@@ -4340,20 +4396,20 @@ internal partial class Module
     {
         *(bool*)((nint)l + 12) = storage;
         if (storage) {
-            *(int*)((nint)l + 4) = 0;
-            *(int*)((nint)l + 8) = *(int*)((nint)l + 4);
+            *(nint*)((nint)l + 24) = 0;
+            *(nint*)((nint)l + 32) = *(nint*)((nint)l + 24);
             *(int*)l = 0;
-            *(int*)((nint)l + 20) = 0;
+            *(nint*)((nint)l + 40) = 0;
             *(int*)((nint)l + 16) = 0;
         } else {
             void* p = dha(1048576u);
-            *(void**)((nint)l + 4) = p;
+            *(void**)((nint)l + 24) = p;
 
-            Module.memset(*(void**)((nint)l + 4), 0, 1048576u);
+            Module.memset(*(void**)((nint)l + 24), 0, 1048576u);
 
-            *(int*)((nint)l + 8) = *(int*)((nint)l + 4);
+            *(nint*)((nint)l + 32) = *(nint*)((nint)l + 24);
             *(int*)l = 1048576;
-            *(int*)((nint)l + 20) = 0;
+            *(nint*)((nint)l + 40) = 0;
             *(int*)((nint)l + 16) = 0;
         }
 
@@ -4362,9 +4418,9 @@ internal partial class Module
 
     public unsafe static void ddm(GlobalCharPool* l)
     {
-        if (*(int*)((nint)l + 4) != 0) {
-            Module.delete(*(void**)((nint)l + 4));
-            *(int*)((nint)l + 4) = 0;
+        if (*(nint*)((nint)l + 24) != 0) {
+            Module.delete(*(void**)((nint)l + 24));
+            *(nint*)((nint)l + 24) = 0;
             return;
         }
     }
@@ -4373,37 +4429,37 @@ internal partial class Module
     {
         // When overflow blocks exist, the owned buffer is regrown by three times the overflow
         // count at +16, then zeroed. Otherwise the pool is simply rewound and cleared.
-        if (*(int*)((nint)l + 20) != 0 || *(byte*)((nint)l + 12) != 0) {
+        if (*(nint*)((nint)l + 40) != 0 || *(byte*)((nint)l + 12) != 0) {
             // A pool that does not own its storage, with flag +12 set, only drops its overflow
             // list and never reallocates.
             if (*(byte*)((nint)l + 12) == 0) {
-                ne* ptr1 = *(ne**)((nint)l + 20);
+                ne* ptr1 = *(ne**)((nint)l + 40);
                 if (ptr1 != null) {
                     Module.ddp(ptr1, 1u);
                 }
 
-                Module.delete(*(void**)((nint)l + 4));
+                Module.delete(*(void**)((nint)l + 24));
                 *(int*)l = *(int*)l + *(int*)((nint)l + 16) * 3;
                 void* p = dha(*(uint*)l);
-                *(void**)((nint)l + 4) = p;
+                *(void**)((nint)l + 24) = p;
 
-                Module.memset(*(void**)((nint)l + 4), 0, *(uint*)l);
+                Module.memset(*(void**)((nint)l + 24), 0, *(uint*)l);
 
-                *(int*)((nint)l + 8) = *(int*)((nint)l + 4);
+                *(nint*)((nint)l + 32) = *(nint*)((nint)l + 24);
                 *(int*)((nint)l + 16) = 0;
-                *(int*)((nint)l + 20) = 0;
+                *(nint*)((nint)l + 40) = 0;
             } else {
-                ne* ptr2 = *(ne**)((nint)l + 20);
+                ne* ptr2 = *(ne**)((nint)l + 40);
                 if (ptr2 != null) {
                     Module.ddp(ptr2, 1u);
                 }
 
                 *(int*)((nint)l + 16) = 0;
-                *(int*)((nint)l + 20) = 0;
+                *(nint*)((nint)l + 40) = 0;
             }
         } else {
-            *(int*)((nint)l + 8) = *(int*)((nint)l + 4);
-            Module.memset(*(void**)((nint)l + 4), 0, *(uint*)l);
+            *(nint*)((nint)l + 32) = *(nint*)((nint)l + 24);
+            Module.memset(*(void**)((nint)l + 24), 0, *(uint*)l);
         }
     }
 
@@ -4420,8 +4476,8 @@ internal partial class Module
 
     public unsafe static ne* ddq(ne* l)
     {
-        *(int*)l = 0;
-        *(int*)((nint)l + 4) = 0;
+        *(nint*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4445,8 +4501,8 @@ internal partial class Module
             ptr1 = *(Overflow**)l;
         }
 
-        *(int*)((nint)l + 4) = 0;
-        *(int*)l = 0;
+        *(nint*)((nint)l + 16) = 0;
+        *(nint*)l = 0;
     }
 
     public unsafe static Translators* ddv(Translators* l, sbyte* translatefile)
@@ -4459,7 +4515,7 @@ internal partial class Module
     public unsafe static void ddw(Translators* l)
     {
         Module.delete(*(void**)l);
-        Module.delete(*(void**)((nint)l + 4));
+        Module.delete(*(void**)((nint)l + 8));
         return;
     }
 

@@ -10,6 +10,16 @@ public class VBManager
     unsafe sbyte* Original_Path;
 
     /// <summary>
+    /// Opens the directory file; a missing file raises FileNotFoundException and a malformed one
+    /// InvalidDataException.
+    /// </summary>
+    unsafe public VBManager(String DirectoryFile)
+    {
+        myDirectory = Module.LoadDirectory(DirectoryFile);
+        Original_Path = Module.GetCharfromString(DirectoryFile);
+    }
+
+    /// <summary>
     /// Passes the directory, the stored path, the output file name and the expiry date to the
     /// native writer; the expiry date must be set first.
     /// </summary>
