@@ -1750,8 +1750,8 @@ internal partial class Module
 
     public unsafe static am* cqg(am* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1764,8 +1764,8 @@ internal partial class Module
 
     public unsafe static ar* cqi(ar* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1778,8 +1778,8 @@ internal partial class Module
 
     public unsafe static at* cqk(at* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1787,8 +1787,8 @@ internal partial class Module
 
     public unsafe static av* cql(av* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1796,8 +1796,8 @@ internal partial class Module
 
     public unsafe static ba* cqm(ba* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1805,8 +1805,8 @@ internal partial class Module
 
     public unsafe static be* cqn(be* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -1844,8 +1844,8 @@ internal partial class Module
             ptr = *(Directory.Alternate_Streets**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static sbyte cqz(FT19* l)
@@ -2158,8 +2158,8 @@ internal partial class Module
             ptr = *(Directory.char_Object**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -2229,8 +2229,8 @@ internal partial class Module
     /// </summary>
     public unsafe static cz* ctq(cz* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2246,8 +2246,8 @@ internal partial class Module
 
     public unsafe static ks* cts(ks* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2298,8 +2298,8 @@ internal partial class Module
             ptr1 = *(DRQ_IFile.header**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
         return;
     }
 
@@ -2313,8 +2313,8 @@ internal partial class Module
 
     public unsafe static kt* cug(kt* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2338,8 +2338,8 @@ internal partial class Module
             ptr1 = *(FT01s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void cul(FT02s* l)
@@ -2348,8 +2348,8 @@ internal partial class Module
 
     public unsafe static iw* cuo(iw* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2434,8 +2434,8 @@ internal partial class Module
 
     public unsafe static ku* cuz(ku* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2461,8 +2461,8 @@ internal partial class Module
             ptr1 = *(FT03s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void cvg(av* l)
@@ -2475,8 +2475,8 @@ internal partial class Module
             ptr1 = *(Directory.synonym_additions**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void cvj(FT04s* l)
@@ -2516,8 +2516,8 @@ internal partial class Module
 
     public unsafe static kw* cvo(kw* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2538,8 +2538,8 @@ internal partial class Module
             ptr1 = *(FT04s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void cvu(outputstruct* l)
@@ -2844,8 +2844,8 @@ internal partial class Module
 
     public unsafe static la* cws(la* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2858,8 +2858,8 @@ internal partial class Module
 
     public unsafe static lb* cwu(lb* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2872,8 +2872,8 @@ internal partial class Module
 
     public unsafe static kx* cww(kx* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2886,8 +2886,8 @@ internal partial class Module
 
     public unsafe static ls* cwy(ls* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -2908,8 +2908,8 @@ internal partial class Module
             ptr1 = *(FT06.record_table**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
         return;
     }
 
@@ -2926,8 +2926,8 @@ internal partial class Module
             ptr1 = *(FT06.word_table**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void cxf(kx* l)
@@ -2940,8 +2940,8 @@ internal partial class Module
             ptr1 = *(outputstruct**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -2957,8 +2957,8 @@ internal partial class Module
             ptr1 = *(ValueS**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static bool cxm(Directory.CPC_entry* l, Directory.CPC_entry* rhs)
@@ -3113,8 +3113,8 @@ internal partial class Module
 
     public unsafe static lu* cxz(lu* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3127,8 +3127,8 @@ internal partial class Module
 
     public unsafe static lt* cyb(lt* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3149,8 +3149,8 @@ internal partial class Module
             ptr1 = *(FT09s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -3166,8 +3166,8 @@ internal partial class Module
             ptr1 = *(FT08s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -3335,8 +3335,8 @@ internal partial class Module
 
     public unsafe static cr* cyv(cr* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3349,8 +3349,8 @@ internal partial class Module
 
     public unsafe static lw* cyx(lw* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -3379,8 +3379,8 @@ internal partial class Module
             ptr1 = *(ft14word**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -3396,8 +3396,8 @@ internal partial class Module
             ptr1 = *(FT14s**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -3413,8 +3413,8 @@ internal partial class Module
             ptr1 = *(Directory.valid_alternates**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void czl(reconstruction_field* l)
@@ -4042,8 +4042,8 @@ internal partial class Module
 
     public unsafe static ct* dbl(ct* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4059,8 +4059,8 @@ internal partial class Module
 
     public unsafe static mg* dbn(mg* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4073,8 +4073,8 @@ internal partial class Module
 
     public unsafe static me* dbp(me* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4098,8 +4098,8 @@ internal partial class Module
             ptr1 = *(Messages**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     /// <summary>
@@ -4138,8 +4138,8 @@ internal partial class Module
             ptr1 = *(user_word_block**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void* dbx(validation_entry* l, uint p)
@@ -4276,8 +4276,8 @@ internal partial class Module
 
     public unsafe static mm* dcx(mm* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4293,8 +4293,8 @@ internal partial class Module
 
     public unsafe static mp* dcz(mp* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
@@ -4351,8 +4351,8 @@ internal partial class Module
             ptr1 = *(output_lines**)l;
         }
 
-        *(nint*)((nint)l + 16) = 0;
-        *(nint*)l = 0;
+        *(int*)((nint)l + 4) = 0;
+        *(int*)l = 0;
     }
 
     public unsafe static void* ddi(mm* l, uint p)
@@ -4476,8 +4476,8 @@ internal partial class Module
 
     public unsafe static ne* ddq(ne* l)
     {
-        *(nint*)l = 0;
-        *(nint*)((nint)l + 16) = 0;
+        *(int*)l = 0;
+        *(int*)((nint)l + 4) = 0;
         *(int*)((nint)l + 8) = 0;
 
         return l;
