@@ -32,6 +32,13 @@ public partial class AddrManager
             }
         }
 
+        if (ft00 == null) {
+            ft00 = (FT00*)Module.@new((uint)sizeof(FT00));
+            ft00->a = Module.cti((DRQ_IFields*)Module.@new((uint)sizeof(DRQ_IFields)));
+        }
+
+        ft00->Settings = ft06x;
+
         if (ft19 == null) {
             ft19 = (FT19*)Module.@new((uint)sizeof(FT19));
             ft19->RunType = myRunType.Length > 0 ? (sbyte)myRunType[0] : (sbyte)'C';

@@ -155,11 +155,12 @@ internal unsafe struct FT02
     [FieldOffset(16)] public FT02s* Tail;
 }
 
-/// <summary>One record's work table: its input fields, its words and its postal code.</summary>
+/// <summary>One record's work table: its input fields, the settings, its words and its postal code.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 48)]
 internal unsafe struct FT00
 {
     [FieldOffset(0)] public DRQ_IFields* a;
+    [FieldOffset(8)] public FT06* Settings;
     [FieldOffset(16)] public FT02* Words;
     [FieldOffset(24)] public sbyte ErrorLevel;
     [FieldOffset(40)] public fixed sbyte PostalCode[7];
