@@ -503,6 +503,13 @@ public class DRQFields : IDisposable
                 Module.crh(Local_field, 1);
             }
 
+            this.messages_buffer = null;
+            this.location_buffer = null;
+            this.CPC_buffer = null;
+            this.merge_purge_buffer = null;
+            this.error_code = null;
+            this.identification_buffer = null;
+
             Module.ddo(Module.characterPool);
             StartRecord();
         }
@@ -680,9 +687,9 @@ public class DRQFields : IDisposable
         {
             string result;
             
-            // The message index is passed to csp unchanged, and its upper bound is checked against
+            // The message index counts from 0 and is passed to csp unchanged, so it must stay below
             // messages_buffer->b.
-            if (messages_buffer != null && Indx <= messages_buffer->b)
+            if (messages_buffer != null && Indx < messages_buffer->b)
             {
                 result = new string(Module.csp((cz*)messages_buffer, Indx)->a);
             }
@@ -698,7 +705,7 @@ public class DRQFields : IDisposable
         {
             string result;
             
-            if (identification_buffer != null && Indx < identification_buffer->b)
+            if (identification_buffer != null && Indx <= identification_buffer->b)
             {
                 // Here Indx is 1-based and is shifted down by one for csp. This differs from
                 // get_message, which passes its index unchanged.

@@ -1,15 +1,303 @@
-// The native core's reports.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+// The native core's reports: the corrected and uncorrectable record listings, the correction
+// summary and the statement of accuracy, written as text files into the report directory.
 internal partial class Module
 {
+    /// <summary>Lines on one report page, its heading included.</summary>
+    public const int ReportPageLength = 50;
+
     public unsafe static void dcl(FT20* l, FT00* ft00, int optimize, sbyte runtype, sbyte rural)
     {
+        FT06* s = ft00->Settings;
+        List<string> settings = RunSettings(optimize, runtype, rural);
+
+        if (s->cf5) {
+            l->CorrectedReport = ReplaceReport(l->CorrectedReport, s, "corrected.txt");
+            WriteRecordListing(l, l->CorrectedReport, s, "CORRECTED RECORDS REPORT", 2, 3);
+        }
+
+        if (s->cf6) {
+            l->UncorrectableReport = ReplaceReport(l->UncorrectableReport, s, "uncorrectable.txt");
+            WriteRecordListing(l, l->UncorrectableReport, s, "UNCORRECTABLE RECORDS REPORT", 4, 5);
+        }
+
+        if (s->cf7) {
+            l->SummaryReport = ReplaceReport(l->SummaryReport, s, "summary.txt");
+            List<string> lines = RunFigures(l);
+            lines.Add("");
+            lines.AddRange(settings);
+            WriteReportLines(l->SummaryReport, s, "CORRECTION SUMMARY", lines);
+        }
+
+        if (s->cf8) {
+            l->AccuracyReport = ReplaceReport(l->AccuracyReport, s, "accuracy.txt");
+            List<string> lines = new List<string> {
+                "The addresses of the input file were checked against the postal directory.",
+                "Their accuracy before and after correction was as follows.", "" };
+            lines.AddRange(RunFigures(l));
+            lines.Add("");
+            lines.AddRange(settings);
+            WriteReportLines(l->AccuracyReport, s, "STATEMENT OF ACCURACY", lines);
+        }
     }
 
     public unsafe static void dcw(FT20* l, FT00* ft00)
     {
+        System.Console.Out.WriteLine("RUN SUMMARY");
+        foreach (string line in RunFigures(l)) {
+            System.Console.Out.WriteLine(line);
+        }
     }
 
+    /// <summary>
+    /// Destructor: closes the report's file and releases its stream.
+    /// </summary>
     public unsafe static void dce(report* l)
     {
+        std.af* stream = (std.af*)l->Stream;
+        if (stream != null) {
+            Module.dhb(stream);
+            Module.delete(stream);
+            l->Stream = null;
+        }
+    }
+
+    /// <summary>
+    /// A report writing to directory/name (the directory is made when missing); null when the
+    /// file cannot be opened.
+    /// </summary>
+    public unsafe static report* OpenReport(sbyte* directory, string name)
+    {
+        string folder = directory == null ? "" : Marshal.PtrToStringUTF8((nint)directory);
+        try {
+            if (folder.Length > 0) {
+                System.IO.Directory.CreateDirectory(folder);
+            }
+        } catch (System.Exception) {
+            return null;
+        }
+
+        // The settings hold a Windows separator; here '/' joins directory and file name.
+        string path = folder.Length == 0 ? name : folder.TrimEnd('/') + "/" + name;
+        report* r = (report*)Module.@new((uint)sizeof(report));
+        std.af* stream = (std.af*)Module.@new((uint)sizeof(std.af));
+        sbyte* text = GetCharfromString(path);
+        Module.dhd(stream, text, 2, 64, 1);
+        Module.delete(text);
+        r->Stream = (std.ab*)stream;
+        if (!Module.dhi(stream)) {
+            Module.dci(r, 1u);
+            return null;
+        }
+
+        return r;
+    }
+
+    /// <summary>
+    /// Releases the previous report of a slot and opens its new file.
+    /// </summary>
+    private unsafe static report* ReplaceReport(report* previous, FT06* s, string name)
+    {
+        if (previous != null) {
+            Module.dci(previous, 1u);
+        }
+
+        return OpenReport(s->e, name);
+    }
+
+    private unsafe static void WriteReportLine(report* r, string text)
+    {
+        sbyte* line = GetCharfromString(text);
+        Module.dcf(r, line);
+        Module.delete(line);
+    }
+
+    /// <summary>
+    /// Makes room for n lines: a full page (or none yet) starts a new one with its heading, and
+    /// the open break section repeated. False once MaxPages pages are written.
+    /// </summary>
+    private unsafe static bool ReportRoom(report* r, FT06* s, string title, string section, int n)
+    {
+        if (r->Page > 0 && r->Lines + n <= ReportPageLength) {
+            return true;
+        }
+
+        if (s->f7 > 0 && r->Page >= s->f7) {
+            return false;
+        }
+
+        r->Page += 1;
+        r->Lines = 0;
+        List<string> heading = new List<string>();
+        foreach (string company in new[] { ReportText(s->p), ReportText(s->p1), ReportText(s->p2),
+            string.Join(" ", new[] { ReportText(s->p3), ReportText(s->p4), ReportText(s->p5) }.Where(t => t.Trim().Length > 0)), ReportText(s->p6) }) {
+            if (company.Trim().Length > 0) {
+                heading.Add(company);
+            }
+        }
+
+        heading.Add("Input file: " + ReportText(s->c) + " (" + ReportText(s->b) + ")");
+        heading.Add("Date: " + System.DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+        heading.Add(title + "    Page " + r->Page);
+        heading.Add("");
+        if (section != null) {
+            heading.Add(section + " (continued)");
+        }
+
+        // Pages after the first start with a form feed.
+        heading[0] = (r->Page > 1 ? "\f" : "") + heading[0];
+        foreach (string line in heading) {
+            WriteReportLine(r, line);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Lists the records whose result is first or second: every n-th one (the report dividend),
+    /// a section per value of the break field, pages up to MaxPages.
+    /// </summary>
+    private unsafe static void WriteRecordListing(FT20* l, report* r, FT06* s, string title, int first, int second)
+    {
+        if (r == null || !ReportRoom(r, s, title, null, 1)) {
+            return;
+        }
+
+        int dividend = s->f6 > 0 ? s->f6 : 1;
+        int selected = 0;
+        int listed = 0;
+        string section = null;
+        columns* c = l->Records != null ? *(columns**)l->Records : null;
+        for (; c != null; c = c->Next) {
+            if (c->Result != first && c->Result != second) {
+                continue;
+            }
+
+            selected += 1;
+            if (selected % dividend != 0) {
+                continue;
+            }
+
+            string[] fields = Marshal.PtrToStringUTF8((nint)c->Fields).Split('\t');
+            List<string> block = new List<string>();
+            bool change = false;
+            if (s->f4 > 0) {
+                string heading = "Break field " + s->f4 + ": " + Field(fields, s->f4);
+                change = heading != section;
+                if (change) {
+                    section = heading;
+                    block.Add(heading);
+                    block.Add("");
+                }
+            }
+
+            block.Add("Record " + c->Number);
+            block.Add("  Input: " + Marshal.PtrToStringUTF8((nint)c->Input));
+            block.Add("  Fixed: " + Marshal.PtrToStringUTF8((nint)c->Fixed));
+            if (s->bf1 > 0 || s->bf2 > 0) {
+                string other = s->bf1 > 0 ? "Field " + s->bf1 + ": " + Field(fields, s->bf1) : "";
+                other += s->bf2 > 0 ? (other.Length > 0 ? "    " : "") + "Field " + s->bf2 + ": " + Field(fields, s->bf2) : "";
+                block.Add("  " + other);
+            }
+
+            block.Add("");
+            if (!ReportRoom(r, s, title, change ? null : section, block.Count)) {
+                break;
+            }
+
+            foreach (string line in block) {
+                WriteReportLine(r, line);
+            }
+
+            listed += 1;
+        }
+
+        if (listed == 0 && r->Page == 1) {
+            WriteReportLine(r, "No records.");
+        }
+
+        Module.dce(r);
+    }
+
+    /// <summary>
+    /// Writes lines under the report's page headings, then closes its file.
+    /// </summary>
+    private unsafe static void WriteReportLines(report* r, FT06* s, string title, List<string> lines)
+    {
+        if (r == null) {
+            return;
+        }
+
+        foreach (string line in lines) {
+            if (!ReportRoom(r, s, title, null, 1)) {
+                break;
+            }
+
+            WriteReportLine(r, line);
+        }
+
+        Module.dce(r);
+    }
+
+    /// <summary>
+    /// The run's counts and accuracy before and after correction, and its foreign records.
+    /// </summary>
+    private unsafe static List<string> RunFigures(FT20* l)
+    {
+        int before = l->e + l->t + l->v;
+        int after = l->g + l->u + l->w;
+        return new List<string> {
+            "Records counted: " + (before + l->m + l->NotValidated),
+            string.Format(CultureInfo.InvariantCulture, "{0,-34}{1,10}{2,10}", "", "Before", "After"),
+            Row("Valid", l->e.ToString(), l->g.ToString()),
+            Row("Needing correction / corrected", l->t.ToString(), l->u.ToString()),
+            Row("Uncorrectable", l->v.ToString(), l->w.ToString()),
+            Row("Accuracy", Percent(l->e, before), Percent(l->g + l->u, after)),
+            "Foreign (US) records: " + l->m,
+            "Not validated: " + l->NotValidated,
+            "Oversized: " + l->Oversized };
+    }
+
+    /// <summary>
+    /// The three run values from FT19, each with its meaning.
+    /// </summary>
+    private static List<string> RunSettings(int optimize, sbyte runtype, sbyte rural)
+    {
+        List<string> parts = new List<string>();
+        if ((optimize & 1) != 0) { parts.Add("province"); }
+        if ((optimize & 2) != 0) { parts.Add("city"); }
+        if ((optimize & 4) != 0) { parts.Add("station"); }
+        string run = runtype == 'C' ? "correct" : runtype == 'V' ? "validate only" : "unknown";
+        string lvr = rural == 'Y' ? "corrected" : rural == 'N' ? "not corrected" : "unknown";
+        return new List<string> {
+            "Optimization: " + optimize + " (" + (parts.Count > 0 ? string.Join(", ", parts) : "none") + ")",
+            "Run type: " + (char)runtype + " (" + run + ")",
+            "Rural/LVR correction: " + (char)rural + " (" + lvr + ")" };
+    }
+
+    private static string Row(string label, string before, string after)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "{0,-34}{1,10}{2,10}", label, before, after);
+    }
+
+    /// <summary>n of total as a percentage; no records give 0.00%.</summary>
+    private static string Percent(int n, int total)
+    {
+        return (total == 0 ? 0.0 : 100.0 * n / total).ToString("0.00", CultureInfo.InvariantCulture) + "%";
+    }
+
+    /// <summary>Field n (from 1) of a record's fields; empty past the last.</summary>
+    private static string Field(string[] fields, int n)
+    {
+        return n >= 1 && n <= fields.Length ? fields[n - 1].Trim() : "";
+    }
+
+    private unsafe static string ReportText(sbyte* text)
+    {
+        return text == null ? "" : Marshal.PtrToStringUTF8((nint)text);
     }
 }

@@ -79,6 +79,7 @@ internal unsafe struct DRQ_IField
     [FieldOffset(0)] public sbyte* a;
     [FieldOffset(8)] public DRQ_IField* c;
     [FieldOffset(16)] public DRQ_IField* Previous;
+    [FieldOffset(24)] public int Kind;
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct cz { }
@@ -141,6 +142,7 @@ internal unsafe struct FT02s
     [FieldOffset(16)] public int Offset;
     [FieldOffset(20)] public sbyte Type;
     [FieldOffset(21)] public sbyte ErrorLevel;
+    [FieldOffset(22)] public sbyte Kind;
     [FieldOffset(24)] public sbyte* Text;
     [FieldOffset(32)] public FT02s* Next;
     [FieldOffset(40)] public FT02s* Previous;
@@ -244,6 +246,19 @@ internal unsafe struct FT06
     [FieldOffset(1181)] public bool cf6;
     [FieldOffset(1182)] public bool cf7;
     [FieldOffset(1183)] public bool cf8;
+    [FieldOffset(1200)] public bool KeepAccents;
+    [FieldOffset(1201)] public bool KeepMiscStreet;
+    [FieldOffset(1202)] public bool KeepMiscSuite;
+    [FieldOffset(1203)] public bool KeepMiscBox;
+    [FieldOffset(1204)] public bool KeepMiscRoute;
+    [FieldOffset(1205)] public bool KeepMiscDelivery;
+    [FieldOffset(1206)] public bool LowerCase;
+    [FieldOffset(1207)] public bool OptimizeProvince;
+    [FieldOffset(1208)] public bool OptimizeCity;
+    [FieldOffset(1209)] public bool OptimizeStation;
+    [FieldOffset(1210)] public bool OptimizeOther;
+    [FieldOffset(744)] public sbyte* SuiteKeyword;
+    [FieldOffset(1064)] public sbyte* QCCode;
 
     [StructLayout(LayoutKind.Sequential, Size = 16)] public struct word_table { }
     [StructLayout(LayoutKind.Sequential, Size = 16)] public struct record_table { }
