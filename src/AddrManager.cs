@@ -83,7 +83,8 @@ public partial class AddrManager
 
         myRunType = RunType ?? "";
         myRuralCorrection = ruralLvr_Correction;
-        myOptimize = (OptimizeProvince ? 1 : 0) | (OptimizeCity ? 2 : 0) | (OptimizeStn ? 4 : 0);
+        // The optimization level: 1 province or city from the directory, 4 the station too.
+        myOptimize = (OptimizeProvince || OptimizeCity ? 1 : 0) | (OptimizeStn ? 4 : 0);
         Module.crn(ft19, 1u);
         ft19 = null;
         StartRecord();

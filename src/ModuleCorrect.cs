@@ -569,10 +569,11 @@ internal partial class Module
             }
         }
 
-        // The fixed address line; unknown words stay on it when the kind's keep flag is set.
+        // The fixed address line, a French street type before the name; unknown words stay on it
+        // when the kind's keep flag is set.
         string line = kind == 'B' ? (fixedAddress[1] == "QC" || fixedAddress[1] == "PQ" ? "CP " : "PO BOX ") + input[8]
             : kind == 'R' ? "RR " + input[9] : kind == 'G' ? "GD"
-            : ((suite.Length > 0 ? (keyword.Length > 0 ? keyword + " " + suite + " " : suite + "-") : "") + civic + suffix + " " + fixedAddress[6] + " " + fixedAddress[7] + " " + fixedAddress[8]).Trim();
+            : ((suite.Length > 0 ? (keyword.Length > 0 ? keyword + " " + suite + " " : suite + "-") : "") + civic + suffix + " " + (LookupFrenchTable(PoolString(fixedAddress[7]), null) ? fixedAddress[7] + " " + fixedAddress[6] : fixedAddress[6] + " " + fixedAddress[7]) + " " + fixedAddress[8]).Trim();
         bool keep = kind == 'S' ? (suite.Length > 0 ? ft06->KeepMiscSuite : ft06->KeepMiscStreet) : kind == 'B' ? ft06->KeepMiscBox : kind == 'R' ? ft06->KeepMiscRoute : ft06->KeepMiscDelivery;
         string unknown = WordsOfType(ft02, UnknownWord);
         if (unknown.Length > 0) {

@@ -267,14 +267,11 @@ internal partial class Module
     /// </summary>
     private static List<string> RunSettings(int optimize, sbyte runtype, sbyte rural)
     {
-        List<string> parts = new List<string>();
-        if ((optimize & 1) != 0) { parts.Add("province"); }
-        if ((optimize & 2) != 0) { parts.Add("city"); }
-        if ((optimize & 4) != 0) { parts.Add("station"); }
+        string level = optimize == 2 ? "province, city and station" : optimize == 1 ? "province and city" : "none";
         string run = runtype == 'C' ? "correct" : runtype == 'V' ? "validate only" : "unknown";
         string lvr = rural == 'Y' ? "corrected" : rural == 'N' ? "not corrected" : "unknown";
         return new List<string> {
-            "Optimization: " + optimize + " (" + (parts.Count > 0 ? string.Join(", ", parts) : "none") + ")",
+            "Optimization: " + optimize + " (" + level + ")",
             "Run type: " + (char)runtype + " (" + run + ")",
             "Rural/LVR correction: " + (char)rural + " (" + lvr + ")" };
     }
