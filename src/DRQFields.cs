@@ -164,9 +164,6 @@ public class DRQFields : IDisposable
             // one call.
             sbyte* Lower_local = Module.GetCharfromString(lower);
             sbyte* Upper_local = Module.GetCharfromString(Upper);
-            if (ft06x == null) {
-                StartRecord();
-            }
 
             Module.cvy(ft06x, (byte*)Lower_local, (byte*)Upper_local);
 
