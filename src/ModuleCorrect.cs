@@ -495,7 +495,7 @@ internal partial class Module
         string[] input = {
             civic, suite, WordsOfType(ft02, StreetNameWord), WordsOfType(ft02, StreetTypeWord), WordsOfType(ft02, DirectionWord),
             WordsOfType(ft02, CityWord), WordsOfType(ft02, ProvinceWord), WordsOfType(ft02, PostalCodeWord).Replace(" ", ""),
-            boxOrRoute.Substring(boxOrRoute.LastIndexOf(' ') + 1), boxOrRoute.Replace("RR#", "RR ").Substring(boxOrRoute.Replace("RR#", "RR ").LastIndexOf(' ') + 1)
+            boxOrRoute.Substring(boxOrRoute.LastIndexOf(' ') + 1), boxOrRoute.Substring(boxOrRoute.Replace('#', ' ').LastIndexOf(' ') + 1)
         };
         byte[] code = Encoding.ASCII.GetBytes(input[7].PadRight(6).Substring(0, 6));
         for (int i = 0; i < 6; i += 1) {

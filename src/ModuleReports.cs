@@ -133,14 +133,14 @@ internal partial class Module
         r->Page += 1;
         r->Lines = 0;
         List<string> heading = new List<string>();
-        foreach (string company in new[] { ReportText(s->p), ReportText(s->p1), ReportText(s->p2),
-            string.Join(" ", new[] { ReportText(s->p3), ReportText(s->p4), ReportText(s->p5) }.Where(t => t.Trim().Length > 0)), ReportText(s->p6) }) {
+        foreach (string company in new[] { Text(s->p), Text(s->p1), Text(s->p2),
+            string.Join(" ", new[] { Text(s->p3), Text(s->p4), Text(s->p5) }.Where(t => t.Trim().Length > 0)), Text(s->p6) }) {
             if (company.Trim().Length > 0) {
                 heading.Add(company);
             }
         }
 
-        heading.Add("Input file: " + ReportText(s->c) + " (" + ReportText(s->b) + ")");
+        heading.Add("Input file: " + Text(s->c) + " (" + Text(s->b) + ")");
         heading.Add("Date: " + System.DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         heading.Add(title + "    Page " + r->Page);
         heading.Add("");
@@ -291,10 +291,5 @@ internal partial class Module
     private static string Field(string[] fields, int n)
     {
         return n >= 1 && n <= fields.Length ? fields[n - 1].Trim() : "";
-    }
-
-    private unsafe static string ReportText(sbyte* text)
-    {
-        return text == null ? "" : Marshal.PtrToStringUTF8((nint)text);
     }
 }
