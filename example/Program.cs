@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 
 // Loads the directory named on the command line, prints what it holds, corrects the records of
 // an input file (address|city province postal code|name|language per line), prints each result
@@ -37,11 +38,11 @@ class Program
                 AddrManager.CPCBuffer fixedAddress = manager.FixedAddressInfo;
                 Console.WriteLine();
                 Console.WriteLine("{0} / {1}: {2} (error code {3})", record[1], record[2], result, manager.ErrorCode());
-                Console.WriteLine("  {0} {1}{2} {3} {4} {5}, {6} {7} {8}{9}{10}", fixedAddress.SuiteNumber, fixedAddress.StreetNumber,
-                    fixedAddress.StreetSuffix, fixedAddress.StreetName, fixedAddress.StreetType, fixedAddress.StreetDirection,
-                    fixedAddress.MunicipalityName, fixedAddress.ProvinceCode, fixedAddress.PostalCode,
-                    fixedAddress.BoxNumber.Length > 0 ? " box " + fixedAddress.BoxNumber : "",
-                    fixedAddress.RouteNumber.Length > 0 ? " " + fixedAddress.RouteKeyword + " " + fixedAddress.RouteNumber : "");
+                string street = string.Join(" ", new[] { fixedAddress.SuiteNumber, fixedAddress.StreetNumber + fixedAddress.StreetSuffix,
+                    fixedAddress.StreetName, fixedAddress.StreetType, fixedAddress.StreetDirection,
+                    fixedAddress.BoxNumber.Length > 0 ? "box " + fixedAddress.BoxNumber : "",
+                    fixedAddress.RouteKeyword, fixedAddress.RouteNumber }.Where(part => part.Length > 0));
+                Console.WriteLine("  {0}, {1} {2} {3}", street, fixedAddress.MunicipalityName, fixedAddress.ProvinceCode, fixedAddress.PostalCode);
                 for (int i = 0; manager.get_message(i).Length > 0; i++)
                 {
                     Console.WriteLine("  {0}", manager.get_message(i));
