@@ -379,7 +379,7 @@ internal partial class Module
     /// <summary>
     /// One directory record that a record can be corrected to, and what that would change.
     /// </summary>
-    public unsafe static int CountCorrections(Directory* dir, sbyte* record, Directory.CPC_entry* entry, sbyte kind, string[] input, FT06* ft06, FT19* ft19, StringBuilder messages)
+    public unsafe static int CountCorrections(Directory* dir, sbyte* record, Directory.CPC_entry* entry, sbyte kind, string[] input, sbyte*[] pooled, FT06* ft06, FT19* ft19, StringBuilder messages)
     {
         sbyte* e = (sbyte*)entry;
         string recordType = Text(e + 7);
@@ -392,7 +392,7 @@ internal partial class Module
 
             string streetName = Text(e + 75);
             if (streetName != name) {
-                if (name.Length == 0 || spellcheck(PoolString(name), e + 75) > 25) {
+                if (name.Length == 0 || spellcheck(pooled[2], e + 75) > 25) {
                     return -1;
                 }
 
@@ -400,13 +400,12 @@ internal partial class Module
                 messages.AppendLine("Street name corrected: " + name + " -> " + streetName);
             }
 
-            sbyte* civic = PoolString(input[0]);
-            if (!cpe(dir, record, civic)) {
+            if (!cpe(dir, record, pooled[0])) {
                 return -1;
             }
 
             if (Text(e + 134).Length > 0 && input[1].Length > 0) {
-                int suite = Module.atoi(PoolString(input[1].TrimStart('#')));
+                int suite = Module.atoi(pooled[1]);
                 if (suite < Module.atoi(e + 134) || suite > Module.atoi(e + 141)) {
                     return -1;
                 }
@@ -422,11 +421,11 @@ internal partial class Module
                 messages.AppendLine("Street direction corrected: " + direction + " -> " + Text(e + 113));
             }
         } else if (kind == 'B') {
-            if (recordType != "3" || !CheckPoBox(PoolString(input[8]), e + 207, e + 201)) {
+            if (recordType != "3" || !CheckPoBox(pooled[8], e + 207, e + 201)) {
                 return -1;
             }
         } else if (kind == 'R') {
-            if (recordType != "4" || Module.atoi(PoolString(input[9])) != Module.atoi(e + 216)) {
+            if (recordType != "4" || Module.atoi(pooled[9]) != Module.atoi(e + 216)) {
                 return -1;
             }
         } else if (recordType != "5") {
@@ -434,7 +433,7 @@ internal partial class Module
         }
 
         if (city.Length > 0 && city != Text(e + 44) && city != Text(e + 148)) {
-            if (spellcheck(PoolString(city), e + 44) > 30) {
+            if (spellcheck(pooled[5], e + 44) > 30) {
                 return -1;
             }
 
@@ -512,12 +511,18 @@ internal partial class Module
         } else if (kind == 0) {
             result = 6;
         } else {
+            // The input's words are copied to native text once, not for every record scanned.
+            sbyte*[] pooled = new sbyte*[input.Length];
+            for (int i = 0; i < input.Length; i += 1) {
+                pooled[i] = PoolString(input[i]);
+            }
+
             int fewest = int.MaxValue;
             for (int i = 0; i < dir->RecordCount; i += 1) {
                 sbyte* record = dir->Records + i * DirectoryRecordLength;
                 Directory.CPC_entry* entry = ReadEntry(dir, record);
                 StringBuilder these = new StringBuilder();
-                int corrections = CountCorrections(dir, record, entry, kind, input, ft06, ft19, these);
+                int corrections = CountCorrections(dir, record, entry, kind, input, pooled, ft06, ft19, these);
                 if (corrections >= 0 && corrections < fewest) {
                     Module.delete(best);
                     best = entry;

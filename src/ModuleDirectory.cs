@@ -175,11 +175,8 @@ internal partial class Module
             return l;
         }
 
-        Module.fseek(l->File, 0, 2);
-        int size = Module.ftell(l->File);
-        Module.fseek(l->File, 0, 0);
-        sbyte* text = (sbyte*)Module.dha((uint)size + 1u);
-        Module.fread(text, 1u, (uint)size, l->File);
+        int size;
+        sbyte* text = ReadWholeFile(l->File, &size);
 
         // The three lines before the records.
         sbyte* header = text;
@@ -238,6 +235,20 @@ internal partial class Module
         Module.delete(text);
 
         return l;
+    }
+
+    /// <summary>
+    /// The whole of an open file as a new NUL-terminated buffer, released with delete.
+    /// </summary>
+    public unsafe static sbyte* ReadWholeFile(_iobuf* file, int* size)
+    {
+        Module.fseek(file, 0, 2);
+        *size = Module.ftell(file);
+        Module.fseek(file, 0, 0);
+        sbyte* text = (sbyte*)Module.dha((uint)*size + 1u);
+        Module.fread(text, 1u, (uint)*size, file);
+
+        return text;
     }
 
     /// <summary>
@@ -333,11 +344,8 @@ internal partial class Module
             return false;
         }
 
-        Module.fseek(input, 0, 2);
-        int size = Module.ftell(input);
-        Module.fseek(input, 0, 0);
-        sbyte* text = (sbyte*)Module.dha((uint)size + 1u);
-        Module.fread(text, 1u, (uint)size, input);
+        int size;
+        sbyte* text = ReadWholeFile(input, &size);
         Module.fclose(input);
 
         if (expiry != null) {
