@@ -6,6 +6,7 @@ public partial class AddrManager
     private string myRunType = "C";
     private bool myRuralCorrection = true;
     private int myOptimize;
+    private bool myOptimizeProvince, myOptimizeCity, myOptimizeStn;
 
     /// <summary>
     /// Opens the directory file; a missing file raises FileNotFoundException and a malformed one
@@ -39,6 +40,9 @@ public partial class AddrManager
         }
 
         ft00->Settings = ft06x;
+        ft06x->OptimizeProvince = myOptimizeProvince;
+        ft06x->OptimizeCity = myOptimizeCity;
+        ft06x->OptimizeStation = myOptimizeStn;
 
         if (ft19 == null) {
             ft19 = (FT19*)Module.@new((uint)sizeof(FT19));
@@ -59,6 +63,10 @@ public partial class AddrManager
         bool LowerCaseTranslations, bool OptimizeProvince, bool OptimizeCity, bool OptimizeStn,
         string OptimizeOther, string RunType, bool ruralLvr_Correction, bool AddToRunStatistics)
     {
+        if (CPC_buffer != null) {
+            Clear();
+        }
+
         int count;
         try {
             count = input_record == null || ils == null ? 0 : ils.Count;
@@ -77,14 +85,13 @@ public partial class AddrManager
             }
         }
 
-        if (CPC_buffer != null) {
-            Clear();
-        }
-
         myRunType = RunType ?? "";
         myRuralCorrection = ruralLvr_Correction;
         // The optimization level: 1 province or city from the directory, 4 the station too.
         myOptimize = (OptimizeProvince || OptimizeCity ? 1 : 0) | (OptimizeStn ? 4 : 0);
+        myOptimizeProvince = OptimizeProvince;
+        myOptimizeCity = OptimizeCity;
+        myOptimizeStn = OptimizeStn;
         Module.crn(ft19, 1u);
         ft19 = null;
         StartRecord();
@@ -96,9 +103,6 @@ public partial class AddrManager
         ft06x->KeepMiscRoute = keep_misc_route;
         ft06x->KeepMiscDelivery = keep_misc_gd;
         ft06x->LowerCase = LowerCaseTranslations;
-        ft06x->OptimizeProvince = OptimizeProvince;
-        ft06x->OptimizeCity = OptimizeCity;
-        ft06x->OptimizeStation = OptimizeStn;
         ft06x->OptimizeOther = OptimizeOther != "N";
         Module.delete(ft06x->SuiteKeyword);
         ft06x->SuiteKeyword = Module.GetCharfromString(DefaultSuiteKeyword);

@@ -704,7 +704,7 @@ internal partial class Module
 
     public unsafe static void cmb(Directory* l)
     {
-        // Closes the three file handles at +132, +4 and +0 when they are open. Each check avoids
+        // Closes the three file handles at +132, +144 and +0 when they are open. Each check avoids
         // calling fclose on a null handle.
         if (*(nint*)((nint)l + 132) != 0) {
             Module.fclose(*(_iobuf**)((nint)l + 132));
@@ -875,6 +875,7 @@ internal partial class Module
         Module.delete(l->Records);
         Module.delete(l->Provinces);
         Module.delete(l->ModificationNumber);
+        Module.delete(l->StreetTypes);
     }
 
     public unsafe static void* cmc(Directory.security_info* l, uint p)
@@ -3769,7 +3770,7 @@ internal partial class Module
             return null;
         }
 
-        result = *(FT02s**)((nint)ft02 + 4);
+        result = *(FT02s**)((nint)ft02 + 16);
         while (result != null) {
             if (*(sbyte*)((nint)result + 20) == search_code) {
                 return *(FT02s**)((nint)result + 32);
@@ -3876,6 +3877,8 @@ internal partial class Module
                 upper = true;
             } else if (*uptoptr == 83 && (*(uptoptr + 1) == 87 || *(uptoptr + 1) == 69) && (*(uptoptr + 2) == 32 || *(uptoptr + 2) == 0)) {
                 upper = true;
+            } else if (*uptoptr >= 192) {
+                // The first byte of a UTF-8 letter: the next byte takes the letter's case.
             } else {
                 upper = false;
             }

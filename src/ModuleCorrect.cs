@@ -30,6 +30,7 @@ internal partial class Module
     static readonly string[] Directions = { "N", "N", "S", "S", "E", "E", "W", "W", "NE", "NE", "NW", "NW", "SE", "SE", "SW", "SW",
         "NORTH", "N", "SOUTH", "S", "EAST", "E", "WEST", "W", "O", "O", "NORD", "N", "SUD", "S", "EST", "E", "OUEST", "O" };
     static readonly string[] SuiteKeywords = { "APT", "APP", "SUITE", "UNIT", "BUREAU", "#" };
+    static readonly string[] RouteKeywords = { "RR", "RR", "R.R.", "RR", "SS", "SS", "MR", "MR", "PR", "PR", "IR", "IR" };
 
     /// <summary>
     /// The standard form of a word from a table of (word, form) pairs, or null.
@@ -155,7 +156,7 @@ internal partial class Module
     /// and unknown words. Returns the address kind: 'S' street, 'B' box, 'R' route, 'G' general
     /// delivery, or 0 when the record has no address line.
     /// </summary>
-    public unsafe static sbyte RecogniseWords(FT00* ft00, FT02* ft02)
+    public unsafe static sbyte RecogniseWords(Directory* dir, FT00* ft00, FT02* ft02)
     {
         int count = ft02->Count;
         FT02s*[] words = new FT02s*[count];
@@ -195,15 +196,14 @@ internal partial class Module
             }
         }
 
-        // The address line's words, after the deletable ones in front of it.
+        // The address line's words, less the deletable ones, before or after the address.
         System.Collections.Generic.List<int> address = new System.Collections.Generic.List<int>();
         int line = 0;
         for (DRQ_IField* field = ft00->a->a; field != null; field = field->c) {
             if (field->Kind == 1 || field->Kind == 7) {
-                int kept = (int)(RemoveDeletableXXXX(field->a) - field->a);
                 for (int i = 0; i < count; i += 1) {
                     if (words[i]->Line == line && words[i]->Type == 0) {
-                        if (words[i]->Offset < kept) {
+                        if (isdeletable_old(words[i]->Text)) {
                             words[i]->Type = DeletableWord;
                         } else {
                             address.Add(i);
@@ -238,11 +238,11 @@ internal partial class Module
             }
 
             next += 1;
-        } else if (first == "RR" || first == "R.R." || first.StartsWith("RR#")) {
+        } else if (TableForm(RouteKeywords, first.Split('#')[0]) != null && (first.Contains('#') || second.Length > 0 && char.IsDigit(second[0]))) {
             kind = (sbyte)'R';
             words[address[0]]->Type = RouteWord;
             next = 1;
-            if (first == "RR" || first == "R.R.") {
+            if (!first.Contains('#')) {
                 if (address.Count > 1) {
                     words[address[1]]->Type = RouteWord;
                 }
@@ -250,7 +250,7 @@ internal partial class Module
                 next = 2;
             }
         } else {
-            next = RecogniseStreet(words, address);
+            next = RecogniseStreet(dir, words, address);
         }
 
         // What follows on an all-in-one line is the city; other leftovers are unknown words.
@@ -281,9 +281,10 @@ internal partial class Module
     /// <summary>
     /// Tags a street address: a suite (keyword and number, #n, or n- before the civic number), the
     /// civic number, the street name, and its type and direction (a French type stands before
-    /// the name). Returns the position after the street.
+    /// the name), any type that the directory's records hold among them. Returns the position
+    /// after the street.
     /// </summary>
-    public unsafe static int RecogniseStreet(FT02s*[] words, System.Collections.Generic.List<int> address)
+    public unsafe static int RecogniseStreet(Directory* dir, FT02s*[] words, System.Collections.Generic.List<int> address)
     {
         int i = 0;
         int n = address.Count;
@@ -329,7 +330,7 @@ internal partial class Module
             FT02s* word = words[address[i]];
             string text = Text(word->Text);
             bool named = i > start;
-            if (named && !french && TableForm(StreetTypes, text) != null) {
+            if (named && !french && (TableForm(StreetTypes, text) != null || HoldsStreetType(dir, text))) {
                 word->Type = StreetTypeWord;
                 i += 1;
                 break;
@@ -411,7 +412,7 @@ internal partial class Module
                 }
             }
 
-            if (TableForm(StreetTypes, type) != Text(e + 106) && ft06->OptimizeOther) {
+            if ((TableForm(StreetTypes, type) ?? type) != Text(e + 106) && ft06->OptimizeOther) {
                 corrections += 1;
                 messages.AppendLine(type.Length == 0 ? "Street type added: " + Text(e + 106) : "Street type corrected: " + type + " -> " + Text(e + 106));
             }
@@ -427,6 +428,11 @@ internal partial class Module
         } else if (kind == 'R') {
             if (recordType != "4" || Module.atoi(pooled[9]) != Module.atoi(e + 216)) {
                 return -1;
+            }
+
+            if (input[10] != Text(e + 213)) {
+                corrections += 1;
+                messages.AppendLine("Route keyword corrected: " + input[10] + " -> " + Text(e + 213));
             }
         } else if (recordType != "5") {
             return -1;
@@ -460,6 +466,32 @@ internal partial class Module
     }
 
     /// <summary>
+    /// Of count records from first, the one the record can be corrected to with the fewest
+    /// changes (the first of those), or null when none fits; its changes go to changes.
+    /// </summary>
+    public unsafe static Directory.CPC_entry* FindRecord(Directory* dir, sbyte* first, int count, sbyte kind, string[] input, sbyte*[] pooled, FT06* ft06, FT19* ft19, int* fewest, StringBuilder changes)
+    {
+        Directory.CPC_entry* best = null;
+        *fewest = int.MaxValue;
+        for (int i = 0; i < count; i += 1) {
+            sbyte* record = first + i * DirectoryRecordLength;
+            Directory.CPC_entry* entry = ReadEntry(dir, record);
+            StringBuilder these = new StringBuilder();
+            int corrections = CountCorrections(dir, record, entry, kind, input, pooled, ft06, ft19, these);
+            if (corrections >= 0 && corrections < *fewest) {
+                Module.delete(best);
+                best = entry;
+                *fewest = corrections;
+                changes.Clear().Append(these);
+            } else {
+                Module.delete(entry);
+            }
+        }
+
+        return best;
+    }
+
+    /// <summary>
     /// Corrects the record whose input lines are in ft00->a. The fixed address goes to cpc (16
     /// fields), the changes to messages, the postal code check to errors, the merge/purge key to
     /// mergepurge, each word's type code to identification and the fixed lines to location.
@@ -470,7 +502,7 @@ internal partial class Module
         FT06* ft06 = ft00->Settings;
         ft00->Words = ft02;
         SplitWords(ft00, ft02);
-        sbyte kind = RecogniseWords(ft00, ft02);
+        sbyte kind = RecogniseWords(dir, ft00, ft02);
 
         for (FT02s* word = ft02->Head; word != null; word = word->Next) {
             AddField(identification, GetCode(word->Type, 0).ToString(), 0);
@@ -494,7 +526,8 @@ internal partial class Module
         string[] input = {
             civic, suite, WordsOfType(ft02, StreetNameWord), WordsOfType(ft02, StreetTypeWord), WordsOfType(ft02, DirectionWord),
             WordsOfType(ft02, CityWord), WordsOfType(ft02, ProvinceWord), WordsOfType(ft02, PostalCodeWord).Replace(" ", ""),
-            boxOrRoute.Substring(boxOrRoute.LastIndexOf(' ') + 1), boxOrRoute.Substring(boxOrRoute.Replace('#', ' ').LastIndexOf(' ') + 1)
+            boxOrRoute.Substring(boxOrRoute.LastIndexOf(' ') + 1), boxOrRoute.Substring(boxOrRoute.Replace('#', ' ').LastIndexOf(' ') + 1),
+            kind == 'R' ? TableForm(RouteKeywords, boxOrRoute.Split(' ', '#')[0]) : ""
         };
         byte[] code = Encoding.ASCII.GetBytes(input[7].PadRight(6).Substring(0, 6));
         for (int i = 0; i < 6; i += 1) {
@@ -505,6 +538,7 @@ internal partial class Module
         // validated.
         int result;
         Directory.CPC_entry* best = null;
+        int fewest = 0;
         StringBuilder changes = new StringBuilder();
         if (WordsOfType(ft02, ZipCodeWord).Length > 0) {
             result = 7;
@@ -517,20 +551,14 @@ internal partial class Module
                 pooled[i] = PoolString(input[i]);
             }
 
-            int fewest = int.MaxValue;
-            for (int i = 0; i < dir->RecordCount; i += 1) {
-                sbyte* record = dir->Records + i * DirectoryRecordLength;
-                Directory.CPC_entry* entry = ReadEntry(dir, record);
-                StringBuilder these = new StringBuilder();
-                int corrections = CountCorrections(dir, record, entry, kind, input, pooled, ft06, ft19, these);
-                if (corrections >= 0 && corrections < fewest) {
-                    Module.delete(best);
-                    best = entry;
-                    fewest = corrections;
-                    changes = these;
-                } else {
-                    Module.delete(entry);
-                }
+            // The postal code's own records first; the whole directory when none fits unchanged.
+            int count;
+            sbyte* first = PostalCodeRecords(dir, pooled[7], &count);
+            best = FindRecord(dir, first, count, kind, input, pooled, ft06, ft19, &fewest, changes);
+            if (fewest != 0) {
+                Module.delete(best);
+                changes.Clear();
+                best = FindRecord(dir, dir->Records, dir->RecordCount, kind, input, pooled, ft06, ft19, &fewest, changes);
             }
 
             result = best == null ? 4 : fewest == 0 ? 0 : 2;
@@ -554,7 +582,7 @@ internal partial class Module
             useRecord && ft06->OptimizeStation ? Text(e + 179) : "",
             useRecord && ft06->OptimizeStation ? Text(e + 185) : "",
             kind == 'B' ? input[8] : "",
-            kind == 'R' ? "RR" : "",
+            kind == 'R' ? (useRecord ? Text(e + 213) : input[10]) : "",
             kind == 'R' ? input[9] : "",
             useRecord ? Text(e + 221) : input[7]
         };
@@ -577,7 +605,7 @@ internal partial class Module
         // The fixed address line, a French street type before the name; unknown words stay on it
         // when the kind's keep flag is set.
         string line = kind == 'B' ? (fixedAddress[1] == "QC" || fixedAddress[1] == "PQ" ? "CP " : "PO BOX ") + input[8]
-            : kind == 'R' ? "RR " + input[9] : kind == 'G' ? "GD"
+            : kind == 'R' ? fixedAddress[13] + " " + input[9] : kind == 'G' ? "GD"
             : ((suite.Length > 0 ? (keyword.Length > 0 ? keyword + " " + suite + " " : suite + "-") : "") + civic + suffix + " " + (LookupFrenchTable(PoolString(fixedAddress[7]), null) ? fixedAddress[7] + " " + fixedAddress[6] : fixedAddress[6] + " " + fixedAddress[7]) + " " + fixedAddress[8]).Trim();
         bool keep = kind == 'S' ? (suite.Length > 0 ? ft06->KeepMiscSuite : ft06->KeepMiscStreet) : kind == 'B' ? ft06->KeepMiscBox : kind == 'R' ? ft06->KeepMiscRoute : ft06->KeepMiscDelivery;
         string unknown = WordsOfType(ft02, UnknownWord);

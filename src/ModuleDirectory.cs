@@ -234,6 +234,16 @@ internal partial class Module
         l->HeaderLength = (int)(records - text);
         Module.delete(text);
 
+        // The street types the records hold, each between spaces, for an address's words.
+        System.Collections.Generic.HashSet<string> types = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < count; i += 1) {
+            sbyte* type = ddy(l->Translate, l->Records + i * DirectoryRecordLength + 11, 6);
+            types.Add(Text(type).Trim());
+            Module.delete(type);
+        }
+
+        l->StreetTypes = GetCharfromString(" " + string.Join(" ", types) + " ");
+
         return l;
     }
 
@@ -301,11 +311,35 @@ internal partial class Module
     }
 
     /// <summary>
+    /// True when a record of the directory holds the street type.
+    /// </summary>
+    public unsafe static bool HoldsStreetType(Directory* l, string type)
+    {
+        return type.Length > 0 && Text(l->StreetTypes).Contains(" " + type + " ");
+    }
+
+    /// <summary>
     /// Every record of a postal code (spaces left out, any case), as a list of CPC_entry.
     /// </summary>
     public unsafe static am* cpf(Directory* l, sbyte* postalcode)
     {
         am* list = Module.cqg((am*)Module.@new((uint)sizeof(am)));
+        int count;
+        sbyte* found = PostalCodeRecords(l, postalcode, &count);
+        for (int i = 0; i < count; i += 1) {
+            ListAppend(list, ReadEntry(l, found + i * DirectoryRecordLength), 236, 244);
+        }
+
+        return list;
+    }
+
+    /// <summary>
+    /// The first record of a postal code (spaces left out, any case), found with binsearch, and
+    /// the count of its records; null and 0 when it has none.
+    /// </summary>
+    public unsafe static sbyte* PostalCodeRecords(Directory* l, sbyte* postalcode, int* count)
+    {
+        *count = 0;
         sbyte* key = stackalloc sbyte[7];
         int n = 0;
         for (sbyte* ptr = postalcode; *ptr != 0 && n < 6; ptr += 1) {
@@ -316,19 +350,18 @@ internal partial class Module
         }
 
         if (n < 6 || l->Records == null) {
-            return list;
+            return null;
         }
 
         key[6] = 0;
         EncodeField(l->Translate, key, 6);
         sbyte* found = Module.binsearch(l->RecordCount, l->Records, DirectoryRecordLength, 6, 0, key);
         sbyte* end = l->Records + l->RecordCount * DirectoryRecordLength;
-        while (found != null && found < end && Module.memcmp(found, key, 6u) == 0) {
-            ListAppend(list, ReadEntry(l, found), 236, 244);
-            found += DirectoryRecordLength;
+        while (found != null && found + *count * DirectoryRecordLength < end && Module.memcmp(found + *count * DirectoryRecordLength, key, 6u) == 0) {
+            *count += 1;
         }
 
-        return list;
+        return found;
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ internal partial class Module
     public unsafe static void dcl(FT20* l, FT00* ft00, int optimize, sbyte runtype, sbyte rural)
     {
         FT06* s = ft00->Settings;
-        List<string> settings = RunSettings(optimize, runtype, rural);
+        List<string> settings = RunSettings(optimize, runtype, rural, s);
 
         if (s->cf5) {
             l->CorrectedReport = ReplaceReport(l->CorrectedReport, s, "corrected.txt");
@@ -263,11 +263,13 @@ internal partial class Module
     }
 
     /// <summary>
-    /// The three run values from FT19, each with its meaning.
+    /// The three run values from FT19, each with its meaning; the optimization's from the settings
+    /// that were on.
     /// </summary>
-    private static List<string> RunSettings(int optimize, sbyte runtype, sbyte rural)
+    private unsafe static List<string> RunSettings(int optimize, sbyte runtype, sbyte rural, FT06* s)
     {
-        string level = optimize == 2 ? "province, city and station" : optimize == 1 ? "province and city" : "none";
+        string[] on = new[] { s->OptimizeProvince ? "province" : "", s->OptimizeCity ? "city" : "", s->OptimizeStation ? "station" : "" }.Where(w => w.Length > 0).ToArray();
+        string level = on.Length == 0 ? "none" : on.Length == 1 ? on[0] : string.Join(", ", on.Take(on.Length - 1)) + " and " + on.Last();
         string run = runtype == 'C' ? "correct" : runtype == 'V' ? "validate only" : "unknown";
         string lvr = rural == 'Y' ? "corrected" : rural == 'N' ? "not corrected" : "unknown";
         return new List<string> {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 // them by; a pointer that shared its 8 bytes with another field sits in a free slot instead.
 // Types that the library never allocates stay opaque.
 
-[StructLayout(LayoutKind.Explicit, Size = 304)]
+[StructLayout(LayoutKind.Explicit, Size = 312)]
 internal unsafe struct Directory
 {
     [FieldOffset(0)] public _iobuf* File;
@@ -15,6 +15,7 @@ internal unsafe struct Directory
     [FieldOffset(284)] public int HeaderLength;
     [FieldOffset(288)] public sbyte* Provinces;
     [FieldOffset(296)] public sbyte* ModificationNumber;
+    [FieldOffset(304)] public sbyte* StreetTypes;
 
     [StructLayout(LayoutKind.Explicit, Size = 256)]
     public struct CPC_entry

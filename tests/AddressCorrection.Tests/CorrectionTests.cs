@@ -121,7 +121,9 @@ public class CorrectionTests : IDisposable
     public void NullOrEmptyDescriptions_OrFieldOutsideRecord_AreInvalidParameters()
     {
         DRQFields record = new DRQFields(new[] { "ADDR", "CITY" }, new[] { "202 ELGIN ST", Elgin });
+        Run("202 ELGIN ST", "OTTAWA ON K1P 5G9");
         Assert.Equal(RC.invalid_parameters, Correct(record, null));
+        Assert.Equal(("", "99", ""), (m.FixedAddressInfo.PostalCode, m.ErrorCode(), m.get_message(0))); // the previous record's results are released
         Assert.Equal(RC.invalid_parameters, Correct(record, new InputLineDescriptions()));
         Assert.Equal(RC.invalid_parameters, Correct(record, Lines((1, "1"), (3, "5"))));
     }
@@ -250,6 +252,27 @@ public class CorrectionTests : IDisposable
     {
         Assert.Equal(expected, Run(address, city));
         Assert.Equal(postalCode, m.FixedAddressInfo.PostalCode);
+    }
+
+    [Theory]
+    [InlineData("12 ALPINE LANE", "WHISTLER BC V0N 1C0", "|ALPINE|LANE")] // a type only the directory holds
+    [InlineData("12 HIGHWAY 99", "WHISTLER BC V0N 1C1", "|HIGHWAY 99|")] // a street with no type
+    [InlineData("SS 2", "WHISTLER BC V0N 1C2", "SS||")] // the route keyword from the record
+    [InlineData("151 HOMER ST ATTN DESK", "VANCOUVER BC V6B 2W1", "|HOMER|ST")] // deletable words after the address
+    public void DirectoryOfOnesOwn_IsValid(string address, string city, string routeNameType)
+    {
+        Assert.Equal(RC.valid, Run(address, city));
+        Cpc f = m.FixedAddressInfo;
+        Assert.Equal(routeNameType, $"{f.RouteKeyword}|{f.StreetName}|{f.StreetType}");
+        Assert.DoesNotContain(Messages(), s => s.StartsWith("Street type"));
+    }
+
+    [Fact]
+    public void ProperCase_KeepsAnAccentedCapitalAtTheStartOfAWord()
+    {
+        m.SetAccents("éèêàçôî", "ÉÈÊÀÇÔÎ");
+        Run("12 RUE DES ÉRABLES", "LAC-BEAUPORT QC G0A 1C0", Set("LowerCaseTranslations", true));
+        Assert.Equal("Des Érables", m.FixedAddressInfo.StreetName);
     }
 
     // Codes: 1 civic, 2 suite, 3 direction, 4 street name, 5 street type, 6 suite keyword, 8 unknown,

@@ -56,7 +56,7 @@ public class DirectoryTests
         using (AddrManager am = new AddrManager(SampleData.DirectoryFile))
         {
             Assert.Equal("0042", am.GetModificationNumber());
-            Assert.Equal(new[] { "AB", "ON", "QC" }, am.GetCanadianProvinces());
+            Assert.Equal(new[] { "AB", "BC", "ON", "QC" }, am.GetCanadianProvinces());
             AddrManager.DrqDirectoryInfo info = am.DirectoryInfo;
             Assert.Equal("2026-11-01", info.Release);
             Assert.Equal("2027-12-31", info.Expiry);

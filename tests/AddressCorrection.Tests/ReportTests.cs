@@ -15,14 +15,16 @@ public class ReportTests : IDisposable
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 
-    static AddrManager Run(params string[] records)
+    static AddrManager Run(params string[] records) => Run(true, records);
+
+    static AddrManager Run(bool optimizeProvinceAndCity, params string[] records)
     {
         AddrManager m = new AddrManager(SampleData.DirectoryFile);
         InputLineDescriptions ils = new InputLineDescriptions(new[] { new InputLineDescription(1, "1"), new InputLineDescription(2, "5") });
         foreach (string r in records)
         {
             m.AddressCorrect(new DRQFields(new[] { "A", "B", "G", "T" }, r.Split('|')), ils, 0, "", "Y",
-                false, false, false, false, false, "", "", false, true, true, true, "Y", "C", true);
+                false, false, false, false, false, "", "", false, optimizeProvinceAndCity, optimizeProvinceAndCity, true, "Y", "C", true);
             m.Clear();
         }
         return m;
@@ -94,6 +96,8 @@ public class ReportTests : IDisposable
             Assert.Contains("Rural/LVR correction: Y (corrected)", text);
             Assert.Contains("Optimization: 2 (province, city and station)", text);
         }
+
+        Assert.Contains("Optimization: 2 (station)", Print(Run(false, Valid), "summary.txt"));
     }
 
     [Fact]
