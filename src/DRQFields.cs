@@ -296,8 +296,8 @@ public class DRQFields : IDisposable
             string CompanyPostalCode, string CompanyCountry, int NonAddressField1,
             int NonAddressField2, bool printCRR, bool printUCR, bool printCORSUM, bool printSOA)
         {
-            // The previous report directory string is deleted before it is replaced, so repeated
-            // calls do not keep the old buffer.
+            // The previous strings are deleted before they are replaced, so repeated calls do not
+            // keep the old buffers.
             if (ft06x->e != null)
             {
                 Module.delete(ft06x->e);
@@ -334,14 +334,23 @@ public class DRQFields : IDisposable
                 ft06x->f6 = 1;
             }
 
+            Module.delete(ft06x->c);
             ft06x->c = Module.GetCharfromString(InputFileDescription);
+            Module.delete(ft06x->b);
             ft06x->b = Module.GetCharfromString(InputFileName);
+            Module.delete(ft06x->p);
             ft06x->p = Module.GetCharfromString(CompanyName);
+            Module.delete(ft06x->p1);
             ft06x->p1 = Module.GetCharfromString(CompanyAddress1);
+            Module.delete(ft06x->p2);
             ft06x->p2 = Module.GetCharfromString(CompanyAddress2);
+            Module.delete(ft06x->p3);
             ft06x->p3 = Module.GetCharfromString(CompanyCity);
+            Module.delete(ft06x->p4);
             ft06x->p4 = Module.GetCharfromString(CompanyProvince);
+            Module.delete(ft06x->p5);
             ft06x->p5 = Module.GetCharfromString(CompanyPostalCode);
+            Module.delete(ft06x->p6);
             ft06x->p6 = Module.GetCharfromString(CompanyCountry);
             ft06x->bf1 = NonAddressField1;
             ft06x->bf2 = NonAddressField2;

@@ -1516,17 +1516,13 @@ internal partial class Module
             mid = lower_bound + (upper_bound - lower_bound) / 2;
         }
 
-        // The key is at or below mid. Back up over equal keys so the first equal entry is the one
-        // returned.
+        // The key is at or below mid. Back up while the entry before mid equals the key, so the
+        // first equal entry is the one returned, index 0 included.
         if (Module.memcmp(table + mid * entrylen + keyoffset, key, (uint)keylen) >= 0) {
-            // At index 0 the backing-up loop is skipped, because mid > 0 stops it anyway, and mid
-            // += 1 would step past a match at 0.
             if (mid != 0) {
-                while (mid > 0 && (Module.memcmp(table + mid * entrylen + keyoffset, key, (uint)keylen) == 0)) {
+                while (mid > 0 && (Module.memcmp(table + (mid - 1) * entrylen + keyoffset, key, (uint)keylen) == 0)) {
                     mid -= 1;
                 }
-
-                mid += 1;
             }
 
             return table + mid * entrylen + keyoffset;
@@ -4556,6 +4552,7 @@ internal partial class Module
         }
 
         *(sbyte*)(ptr2 + i) = 0;
+        Module.dhf(ptr1);
 
         return ptr2;
     }
@@ -4568,8 +4565,8 @@ internal partial class Module
         // Bits are numbered from 1, with the high bit first: set_bit 1 sets 0x80 of byte 0, and
         // set_bit 9 sets 0x80 of byte 1.
         uint loc = (uint)((set_bit - 1) / 8);
-        // The bound allows loc == string_size, one byte past the end.
-        if ((int)loc > string_size) {
+        // A bit past the string's last byte is ignored.
+        if ((int)loc >= string_size) {
             return;
         }
 

@@ -203,6 +203,8 @@ public class CorrectionTests : IDisposable
     {
         Run("202 ELGIN", "OTTWA ON K1P 5G9");
         m.Clear();
+        m.Clear();
+        Assert.Empty(Messages());
         Assert.All(typeof(Cpc).GetFields(), fi => Assert.Equal("", fi.GetValue(m.FixedAddressInfo)));
         Assert.Equal("99", m.ErrorCode());
         Assert.Equal(RC.valid, Run("202 ELGIN ST", Elgin));
