@@ -163,16 +163,16 @@ public partial class AddrManager
     private unsafe void CountRecord(rc result, string input, DRQFields record)
     {
         if (result == rc.valid || result == rc.valid_oversized) {
-            ft20->e++;
-            ft20->g++;
+            ft20->ValidBefore++;
+            ft20->ValidAfter++;
         } else if (result == rc.corrected || result == rc.corrected_oversized) {
-            ft20->t++;
-            ft20->u++;
+            ft20->NeedingCorrection++;
+            ft20->Corrected++;
         } else if (result == rc.uncorrectable || result == rc.uncorrectable_oversized) {
-            ft20->v++;
-            ft20->w++;
+            ft20->UncorrectableBefore++;
+            ft20->UncorrectableAfter++;
         } else if (result == rc.us_record) {
-            ft20->m++;
+            ft20->Foreign++;
         } else {
             ft20->NotValidated++;
         }
@@ -183,9 +183,9 @@ public partial class AddrManager
 
         columns* line = (columns*)Module.@new((uint)sizeof(columns));
         line->Result = (int)result;
-        line->Number = ft20->e + ft20->t + ft20->v + ft20->m + ft20->NotValidated;
+        line->Number = ft20->ValidBefore + ft20->NeedingCorrection + ft20->UncorrectableBefore + ft20->Foreign + ft20->NotValidated;
         CopyText(line->Input, 128, input);
-        CopyText(line->Fixed, 128, new string(Module.csp((cz*)location_buffer, 0)->a) + ", " + new string(Module.csp((cz*)location_buffer, 1)->a));
+        CopyText(line->Fixed, 128, new string(Module.GetField((cz*)location_buffer, 0)->a) + ", " + new string(Module.GetField((cz*)location_buffer, 1)->a));
         string[] fields = new string[record.Count];
         for (int i = 1; i <= record.Count; i++) {
             fields[i - 1] = record[i] ?? "";

@@ -160,12 +160,12 @@ public class DRQFields : IDisposable
 
         public unsafe void SetAccents(string lower, string Upper)
         {
-            // The native copies are deleted right after cvy returns, so they live only for that
-            // one call.
+            // The native copies are deleted right after Module.SetAccents returns, so they live only
+            // for that one call.
             sbyte* Lower_local = Module.GetCharfromString(lower);
             sbyte* Upper_local = Module.GetCharfromString(Upper);
 
-            Module.cvy(ft06x, (byte*)Lower_local, (byte*)Upper_local);
+            Module.SetAccents(ft06x, (byte*)Lower_local, (byte*)Upper_local);
 
             Module.delete(Lower_local);
             Module.delete(Upper_local);
@@ -202,9 +202,9 @@ public class DRQFields : IDisposable
             CPCDirectoryEntry[] Local_array;
 
             sbyte* PostalCode_local = Module.GetCharfromString(PostalCode);
-            // The native postal code string is freed as soon as cpf returns, before the result is
-            // converted.
-            Local_am = Module.cpf(myDirectory, PostalCode_local);
+            // The native postal code string is freed as soon as Module.GetEntriesForPostalCode
+            // returns, before the result is converted.
+            Local_am = Module.GetEntriesForPostalCode(myDirectory, PostalCode_local);
             Module.delete(PostalCode_local);
 
             Local_array = Module.ConvertCPC_entryToCPCDirectoryEntry(Local_am->q, Local_am->b);
@@ -214,7 +214,7 @@ public class DRQFields : IDisposable
 
         public unsafe string GetModificationNumber()
         {
-            return new string(Module.cpw(myDirectory));
+            return new string(Module.GetModificationNumber(myDirectory));
         }
 
         public unsafe string[] GetCanadianProvinces()
@@ -226,7 +226,7 @@ public class DRQFields : IDisposable
             // The list is a run of fixed 3-byte slots ended by a zero byte at the start of a slot.
             // It is walked twice, once to count and once to fill, so the array is sized exactly. A
             // leading zero byte gives an empty array.
-            Local_string = Module.cpv(myDirectory);
+            Local_string = Module.GetProvinces(myDirectory);
             sbyte* initial_string = Local_string;
 
             Local_int = 0;
@@ -271,22 +271,23 @@ public class DRQFields : IDisposable
 
         public unsafe double CurrentAccuracy()
         {
-            // The cast to double avoids integer division. With g=80, u=10, w=10 the result is
-            // 90/100 = 0.9. When all three are zero the result is NaN.
-            return (ft20->g + ft20->u) / 
-                ((double)(ft20->g + ft20->u + ft20->w));
+            // The cast to double avoids integer division. With 80 valid, 10 corrected and 10
+            // uncorrectable the result is 90/100 = 0.9. When all three are zero the result is NaN.
+            return (ft20->ValidAfter + ft20->Corrected) / 
+                ((double)(ft20->ValidAfter + ft20->Corrected + ft20->UncorrectableAfter));
         }
 
         public unsafe double BeforeAccuracy()
         {
-            // With e=60, t=30, v=10 the result is 60/100 = 0.6. All three being zero gives NaN.
-            return (ft20->e) / 
-                ((double)(ft20->e + ft20->t + ft20->v));
+            // With 60 valid, 30 needing correction and 10 uncorrectable the result is 60/100 = 0.6.
+            // All three being zero gives NaN.
+            return ft20->ValidBefore / 
+                ((double)(ft20->ValidBefore + ft20->NeedingCorrection + ft20->UncorrectableBefore));
         }
 
         public unsafe int ForeignRecs()
         {
-            return ft20->m;
+            return ft20->Foreign;
         }
 
         public unsafe void PrintReports(string ReportDirectory, int BreakFieldNo,
@@ -369,9 +370,9 @@ public class DRQFields : IDisposable
             ft06x->p9 = 0;
             ft06x->p10 = 0;
 
-            // All ft06x settings are written before dcl runs. The last three arguments are
-            // computed from ft19 at call time.
-            Module.dcl(ft20, ft00, Module.dac(ft19), Module.cqz(ft19), Module.cra(ft19));
+            // All ft06x settings are written before Module.PrintReports runs. The last three
+            // arguments are computed from ft19 at call time.
+            Module.PrintReports(ft20, ft00, Module.GetOptimization(ft19), Module.GetRunType(ft19), Module.GetRuralCorrection(ft19));
         }
 
         public unsafe int PrintReportSummaries()
@@ -379,7 +380,7 @@ public class DRQFields : IDisposable
             // Summaries are printed only when ft20 exists. The return value is always 0.
             if (ft20 != null)
             {
-                Module.dcw(ft20, ft00);
+                Module.PrintRunSummary(ft20, ft00);
             }
             int ret = 0;
             return ret;
@@ -516,7 +517,7 @@ public class DRQFields : IDisposable
             this.error_code = null;
             this.identification_buffer = null;
 
-            Module.ddo(Module.characterPool);
+            Module.ClearPool(Module.characterPool);
             StartRecord();
         }
         
@@ -612,9 +613,9 @@ public class DRQFields : IDisposable
             {
                 DrqDirectoryInfo result = new DrqDirectoryInfo
                 {
-                    Expiry = new string(Module.crt(myDirectory->A->Expiry)),
-                    Release = new string(Module.crt(myDirectory->A->Release)),
-                    SoftwareExpiry = new string(Module.crt(myDirectory->A->SoftwareExpiry))
+                    Expiry = new string(Module.FormatDate(myDirectory->A->Expiry)),
+                    Release = new string(Module.FormatDate(myDirectory->A->Release)),
+                    SoftwareExpiry = new string(Module.FormatDate(myDirectory->A->SoftwareExpiry))
                 };
                 
                 return result;
@@ -658,7 +659,7 @@ public class DRQFields : IDisposable
 
             if (error_code != null)
             {
-                result = new string(Module.csp((cz*)error_code, 0)->a);
+                result = new string(Module.GetField((cz*)error_code, 0)->a);
             }
             else
             {
@@ -677,7 +678,7 @@ public class DRQFields : IDisposable
                 
                 if (merge_purge_buffer != null)
                 {
-                    result = new string(Module.csp((cz*)merge_purge_buffer, 0)->a);
+                    result = new string(Module.GetField((cz*)merge_purge_buffer, 0)->a);
                 }
                 else
                 {
@@ -693,11 +694,11 @@ public class DRQFields : IDisposable
         {
             string result;
             
-            // The message index counts from 0 and is passed to csp unchanged, so it must stay below
-            // messages_buffer->b.
+            // The message index counts from 0 and is passed to GetField unchanged, so it must stay
+            // below messages_buffer->b.
             if (messages_buffer != null && Indx < messages_buffer->b)
             {
-                result = new string(Module.csp((cz*)messages_buffer, Indx)->a);
+                result = new string(Module.GetField((cz*)messages_buffer, Indx)->a);
             }
             else
             {
@@ -713,9 +714,9 @@ public class DRQFields : IDisposable
             
             if (identification_buffer != null && Indx <= identification_buffer->b)
             {
-                // Here Indx is 1-based and is shifted down by one for csp. This differs from
+                // Here Indx is 1-based and is shifted down by one for GetField. This differs from
                 // get_message, which passes its index unchanged.
-                result = new string(Module.csp((cz*)identification_buffer, Indx - 1)->a);
+                result = new string(Module.GetField((cz*)identification_buffer, Indx - 1)->a);
             }
             else
             {

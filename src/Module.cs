@@ -75,14 +75,14 @@ internal partial class Module
     public unsafe static extern void* memset(void* p0, int p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static void dhb(std.af* p0)
+    public unsafe static void dhb(std.ofstream* p0)
     {
         // ~ofstream: closes the file if it is still open.
-        Module.dhe(p0);
+        Module.close(p0);
     }
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static std.ab* dhc(std.ab* p0, sbyte* p1, int p2)
+    public unsafe static std.ostream* write(std.ostream* p0, sbyte* p1, int p2)
     {
         // ostream::write
         Module.fwrite(p1, 1u, (uint)p2, p0->File);
@@ -91,7 +91,7 @@ internal partial class Module
     }
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static std.af* dhd(std.af* p0, sbyte* p1, int p2, int p3, int p4)
+    public unsafe static std.ofstream* open(std.ofstream* p0, sbyte* p1, int p2, int p3, int p4)
     {
         // ofstream: opens the named file for writing; the stream holds the C FILE.
         sbyte* mode = stackalloc sbyte[2] { 119, 0 };
@@ -101,9 +101,8 @@ internal partial class Module
     }
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static void dhe(std.af* p0)
+    public unsafe static void close(std.ofstream* p0)
     {
-        // close
         if (p0->File != null) {
             Module.fclose(p0->File);
             p0->File = null;
@@ -193,7 +192,7 @@ internal partial class Module
 
     [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.ab* dhh(std.ab* p0, sbyte* p1);
+    public unsafe static extern std.ostream* dhh(std.ostream* p0, sbyte* p1);
 
     [DllImport("vcruntime140")]
     [SuppressUnmanagedCodeSecurity]
@@ -272,9 +271,8 @@ internal partial class Module
     public static extern uint GetLastError();
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static bool dhi(std.af* p0)
+    public unsafe static bool is_open(std.ofstream* p0)
     {
-        // is_open
         return p0->File != null;
     }
 
@@ -304,10 +302,10 @@ internal partial class Module
 
     [DllImport("msvcp140")]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern std.bi* dhn(std.ab* p0, std.bi* p1);
+    public unsafe static extern std.bi* dhn(std.ostream* p0, std.bi* p1);
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static std.ab* dho(std.ab* p0, sbyte p1)
+    public unsafe static std.ostream* put(std.ostream* p0, sbyte p1)
     {
         // ostream::put
         Module.fwrite(&p1, 1u, 1u, p0->File);
@@ -365,10 +363,10 @@ internal partial class Module
     public unsafe static extern int atol(sbyte* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static std.ab* dhv(std.ab* p0)
+    public unsafe static std.ostream* endl(std.ostream* p0)
     {
         // endl: a new line.
-        return Module.dho(p0, 10);
+        return Module.put(p0, 10);
     }
 
     [DllImport("libc")]
@@ -865,8 +863,8 @@ internal partial class Module
             cne(lvr4, 1u);
         }
 
-        // The translator at +8 is released last. cpe depends on it for field decoding, so it must
-        // outlive the tables.
+        // The translator at +8 is released last. CheckStreetNumber depends on it for field
+        // decoding, so it must outlive the tables.
         Translators* translators = *(Translators**)((nint)l + 8);
         if (translators != null) {
             cnf(translators, 1u);
@@ -1548,13 +1546,13 @@ internal partial class Module
     /// Checks that the street number matches the odd/even flag of the record
     /// and lies within the record's address range.
     /// </summary>
-    public unsafe static bool cpe(Directory* l, sbyte* buffer, sbyte* streetno)
+    public unsafe static bool CheckStreetNumber(Directory* l, sbyte* buffer, sbyte* streetno)
     {
         sbyte* cptr;
         sbyte* cptr2;
 
         // Check if the house numbers are odd or even.
-        sbyte* cptr3 = ddy(*(Translators**)((nint)l + 8), buffer + 8, 1);
+        sbyte* cptr3 = DecodeField(*(Translators**)((nint)l + 8), buffer + 8, 1);
         // atoi returns 0 for non-numeric text, so a blank street number is treated as even.
         int num1 = Module.atoi(streetno);
         // The parity code at buffer+8 is 1 for odd and 2 for even, from num % 2 against code % 2.
@@ -1569,14 +1567,14 @@ internal partial class Module
         }
 
         // If odd or even are correct, check the range.
-        cptr2 = ddy(*(Translators**)((nint)l + 8), buffer + 21, 6);
+        cptr2 = DecodeField(*(Translators**)((nint)l + 8), buffer + 21, 6);
         // The low and high bounds are 6-character fields at offsets 21 and 27. They are trimmed of
         // trailing spaces before atoi.
         cptr = strtrim(cptr2, 6);
         int num2 = Module.atoi(cptr);
         Module.delete(cptr2);
         Module.delete(cptr);
-        cptr2 = ddy(*(Translators**)((nint)l + 8), buffer + 27, 6);
+        cptr2 = DecodeField(*(Translators**)((nint)l + 8), buffer + 27, 6);
         cptr = strtrim(cptr2, 6);
         int num3 = Module.atoi(cptr);
         Module.delete(cptr2);
@@ -1681,8 +1679,8 @@ internal partial class Module
             ptr -= 1;
         }
 
-        // The result is newly allocated, and the caller frees it, as cpe does. "AB  " with len 4
-        // gives ptr - inpfield = 1, a 3-byte buffer, and "AB".
+        // The result is newly allocated, and the caller frees it, as CheckStreetNumber does. "AB  "
+        // with len 4 gives ptr - inpfield = 1, a 3-byte buffer, and "AB".
         sbyte* result = (sbyte*)Module.dha((uint)(ptr - inpfield + 2));
         Module.memset((void*)result, 0, (uint)(ptr - inpfield + 2));
         Module.memcpy((void*)result, (void*)inpfield, (uint)(ptr - inpfield + 1));
@@ -1703,7 +1701,7 @@ internal partial class Module
             indexto = ptr - word + 1;
         } else {
             // For the last word there is no trailing space, so the result equals strlen.
-            // RemoveDeletableXXXX relies on this to stop at the last word.
+            // RemoveDeletableWords relies on this to stop at the last word.
             indexto = Module.strlen(word);
         }
 
@@ -1714,7 +1712,7 @@ internal partial class Module
     /// This function creates a string from the original input that does
     /// not include the deletable words in it.
     /// </summary>
-    public unsafe static sbyte* RemoveDeletableXXXX(sbyte* word)
+    public unsafe static sbyte* RemoveDeletableWords(sbyte* word)
     {
         sbyte* ptr = word;
         int num1 = 0;
@@ -1730,7 +1728,7 @@ internal partial class Module
             sbyte* str = (sbyte*)Module.dha((uint)indexword);
             *(str + (indexword - 1)) = 0;
             Module.memcpy(str, ptr, (uint)(indexword - 1));
-            if (Module.isdeletable_old(str)) {
+            if (Module.isdeletable(str)) {
                 // num1 only grows with leading runs if each earlier word is deletable. A deletable
                 // word that follows a kept word still advances num1, so the returned pointer is a
                 // plain offset by the total length of the deletable words.
@@ -1845,12 +1843,12 @@ internal partial class Module
         *(int*)l = 0;
     }
 
-    public unsafe static sbyte cqz(FT19* l)
+    public unsafe static sbyte GetRunType(FT19* l)
     {
         return *(sbyte*)((nint)l + 28);
     }
 
-    public unsafe static sbyte cra(FT19* l)
+    public unsafe static sbyte GetRuralCorrection(FT19* l)
     {
         return *(sbyte*)((nint)l + 29);
     }
@@ -2411,7 +2409,7 @@ internal partial class Module
 
         // A number followed by a single character that is not a number is also combined, as in
         // "251 N".
-        if (cut(*(sbyte**)((nint)number + 24)) && *(int*)((nint)singleAlpha + 12) == 1 && !cut(*(sbyte**)((nint)singleAlpha + 24))) {
+        if (IsNumeric(*(sbyte**)((nint)number + 24)) && *(int*)((nint)singleAlpha + 12) == 1 && !IsNumeric(*(sbyte**)((nint)singleAlpha + 24))) {
             return true;
         }
 
@@ -2483,7 +2481,7 @@ internal partial class Module
     public unsafe static void loadbegginning(FT03s* ft03, FT04* ft04)
     {
         FT04s* ptr = (FT04s*)Module.@new(24u);
-        *(sbyte**)ptr = (sbyte*)ddn(characterPool, (int)strlen(*(sbyte**)((nint)ft03 + 4)) + 1);
+        *(sbyte**)ptr = (sbyte*)TakeFromPool(characterPool, (int)strlen(*(sbyte**)((nint)ft03 + 4)) + 1);
         Module.strcpy(*(sbyte**)ptr, *(sbyte**)((nint)ft03 + 4));
         *(int*)((nint)ptr + 12) = 1;
         Module.memset((void*)((nint)ptr + 5), 0, 5u);
@@ -2557,7 +2555,7 @@ internal partial class Module
         return l;
     }
 
-    public unsafe static void cvz(FT06* l, byte* upperAccent)
+    public unsafe static void LowerAccent(FT06* l, byte* upperAccent)
     {
         int num1 = 0;
         for (; num1 < 13; num1 += 1) {
@@ -2570,7 +2568,7 @@ internal partial class Module
         }
     }
 
-    public unsafe static void cwa(FT06* l, byte* lowerAccent)
+    public unsafe static void UpperAccent(FT06* l, byte* lowerAccent)
     {
         int num1 = 0;
         for (; num1 < 13; num1 += 1) {
@@ -2827,12 +2825,12 @@ internal partial class Module
         return l;
     }
 
-    public unsafe static void cwk(ValueS* l, int position, std.af* ofile)
+    public unsafe static void cwk(ValueS* l, int position, std.ofstream* ofile)
     {
-        // Writes the name to the stream and then calls dhv on it. The nested value is written with
+        // Writes the name to the stream and then calls endl on it. The nested value is written with
         // its indent raised by 2.
-        Module.dhc((std.ab*)ofile, *(sbyte**)l, (int)Module.strlen(*(sbyte**)l));
-        Module.dhv((std.ab*)ofile);
+        Module.write((std.ostream*)ofile, *(sbyte**)l, (int)Module.strlen(*(sbyte**)l));
+        Module.endl((std.ostream*)ofile);
 
         if (*(int*)((nint)l + 4) != 0) {
             cwj(*(Value**)((nint)l + 4), position + 2, ofile);
@@ -3286,7 +3284,7 @@ internal partial class Module
             for (byte b = 128; b > 0; b >>= 1) {
                 i += 1;
                 if ((b & (byte)*(sbyte*)((nint)current + 12 + j)) != 0) {
-                    FT02s* ptr1 = cza((iw*)ft02, i - 1);
+                    FT02s* ptr1 = GetWord((iw*)ft02, i - 1);
 
                     *(sbyte*)((nint)ptr1 + 20) = *(sbyte*)((nint)current + 4);
                     *(sbyte*)((nint)ptr1 + 21) = *(sbyte*)((nint)current + 22);
@@ -3305,7 +3303,7 @@ internal partial class Module
         for (int j = 0; j < 5; j += 1) {
             for (byte b = 128; b > 0; b >>= 1) {
                 if ((b & (byte)*(sbyte*)((nint)bits + j)) != 0 &&
-                    *(sbyte*)((nint)cza((iw*)ft02, i - 1) + 20) != 0) {
+                    *(sbyte*)((nint)GetWord((iw*)ft02, i - 1) + 20) != 0) {
                     return false;
                 }
 
@@ -3607,7 +3605,7 @@ internal partial class Module
         Module.dbo((mg*)l);
     }
 
-    public unsafe static int dac(FT19* l)
+    public unsafe static int GetOptimization(FT19* l)
     {
         int result;
         // When bit 4 is set, the result is 2 whatever else is set.
@@ -3718,7 +3716,7 @@ internal partial class Module
             for (byte b = 128; b > 0; b >>= 1) {
                 num1 += 1;
                 if ((b & (byte)*(sbyte*)((nint)word_bits + i)) != 0) {
-                    FT02s* ptr = cza((iw*)*(FT02**)((nint)ft00 + 16), num1 - 1);
+                    FT02s* ptr = GetWord((iw*)*(FT02**)((nint)ft00 + 16), num1 - 1);
                     *(sbyte*)((nint)ptr + 20) = word_type;
                     *(sbyte*)((nint)ptr + 21) = error_level;
                 }
@@ -3733,7 +3731,7 @@ internal partial class Module
         for (int i = 0; i < 5; i += 1) {
             for (byte b = 128; b > 0; b >>= 1) {
                 word += 1;
-                if ((b & (byte)*(sbyte*)((nint)word_bits + i)) != 0 && *(sbyte*)((nint)cza((iw*)ft02, word - 1) + 20) != 0) {
+                if ((b & (byte)*(sbyte*)((nint)word_bits + i)) != 0 && *(sbyte*)((nint)GetWord((iw*)ft02, word - 1) + 20) != 0) {
                     result = false;
                 }
             }
@@ -3843,9 +3841,9 @@ internal partial class Module
                 *(sbyte*)uptoptr = (sbyte)Module.toupper(*uptoptr);
             } else {
                 *(sbyte*)uptoptr = (sbyte)Module.tolower(*uptoptr);
-                // After lowering a letter, cvz maps the upper-case accented form to its lower-case
-                // form.
-                Module.cvz(ft06, uptoptr);
+                // After lowering a letter, LowerAccent maps the upper-case accented form to its
+                // lower-case form.
+                Module.LowerAccent(ft06, uptoptr);
             }
 
             // Space, dash and period start a new capital.
@@ -4004,7 +4002,7 @@ internal partial class Module
         int length = (int)Module.strlen(input);
         // The memory comes from the shared character pool, so the caller must not free it with
         // delete.
-        sbyte* result = (sbyte*)ddn(characterPool, length + 1);
+        sbyte* result = (sbyte*)TakeFromPool(characterPool, length + 1);
         Module.memcpy(result, input, (uint)length);
         *((byte*)result + length) = 0;
 
@@ -4168,10 +4166,10 @@ internal partial class Module
         return;
     }
 
-    public unsafe static void dcf(report* l, sbyte* arg)
+    public unsafe static void WriteLine(report* l, sbyte* arg)
     {
-        Module.dhc(*(std.ab**)((nint)l + 28), arg, (int)Module.strlen(arg));
-        Module.dhv(*(std.ab**)((nint)l + 28));
+        Module.write(*(std.ostream**)((nint)l + 28), arg, (int)Module.strlen(arg));
+        Module.endl(*(std.ostream**)((nint)l + 28));
         *(int*)((nint)l + 8) = *(int*)((nint)l + 8) + 1;
     }
 
@@ -4247,7 +4245,7 @@ internal partial class Module
         // half in the copy is blanked with spaces before it is written to destination.
         sbyte* ptr2 = pc + 3;
 
-        sbyte* ptr4 = (sbyte*)Module.ddn(characterPool, length);
+        sbyte* ptr4 = (sbyte*)Module.TakeFromPool(characterPool, length);
         Module.memset(ptr4, 0, (uint)length);
 
         Module.memcpy(ptr4, source, (uint)length);
@@ -4424,7 +4422,7 @@ internal partial class Module
         }
     }
 
-    public unsafe static void ddo(GlobalCharPool* l)
+    public unsafe static void ClearPool(GlobalCharPool* l)
     {
         // When overflow blocks exist, the owned buffer is regrown by three times the overflow
         // count at +16, then zeroed. Otherwise the pool is simply rewound and cleared.
@@ -4506,7 +4504,7 @@ internal partial class Module
 
     public unsafe static Translators* ddv(Translators* l, sbyte* translatefile)
     {
-        dea(l, translatefile);
+        LoadTranslators(l, translatefile);
 
         return l;
     }

@@ -57,7 +57,7 @@ internal partial class Module
     public unsafe static sbyte* PoolString(string text)
     {
         byte[] bytes = Encoding.UTF8.GetBytes(text ?? "");
-        sbyte* result = (sbyte*)ddn(characterPool, bytes.Length + 1);
+        sbyte* result = (sbyte*)TakeFromPool(characterPool, bytes.Length + 1);
         for (int i = 0; i < bytes.Length; i += 1) {
             result[i] = (sbyte)bytes[i];
         }
@@ -134,7 +134,7 @@ internal partial class Module
                     word->Offset = start;
                     word->Length = i - start;
                     word->Kind = (sbyte)field->Kind;
-                    word->Text = (sbyte*)ddn(characterPool, i - start + 1);
+                    word->Text = (sbyte*)TakeFromPool(characterPool, i - start + 1);
                     Module.memcpy(word->Text, text + start, (uint)(i - start));
                     UpperWord(word->Text);
                     ListAppend(ft02, word, 32, 40);
@@ -147,7 +147,7 @@ internal partial class Module
 
     public unsafe static bool IsNumber(FT02s* word)
     {
-        return word != null && cut(word->Text);
+        return word != null && IsNumeric(word->Text);
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ internal partial class Module
         int count = ft02->Count;
         FT02s*[] words = new FT02s*[count];
         for (int i = 0; i < count; i += 1) {
-            words[i] = cza((iw*)ft02, i);
+            words[i] = GetWord((iw*)ft02, i);
         }
 
         // The postal code, or a ZIP code, is the last word of a line that holds one.
@@ -203,7 +203,7 @@ internal partial class Module
             if (field->Kind == 1 || field->Kind == 7) {
                 for (int i = 0; i < count; i += 1) {
                     if (words[i]->Line == line && words[i]->Type == 0) {
-                        if (isdeletable_old(words[i]->Text)) {
+                        if (isdeletable(words[i]->Text)) {
                             words[i]->Type = DeletableWord;
                         } else {
                             address.Add(i);
@@ -401,7 +401,7 @@ internal partial class Module
                 messages.AppendLine("Street name corrected: " + name + " -> " + streetName);
             }
 
-            if (!cpe(dir, record, pooled[0])) {
+            if (!CheckStreetNumber(dir, record, pooled[0])) {
                 return -1;
             }
 

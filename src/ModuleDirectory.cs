@@ -28,7 +28,7 @@ internal partial class Module
     /// Takes size bytes from the pool; past its block they come from an overflow buffer, and the
     /// block grows by the overflow when the pool is next cleared.
     /// </summary>
-    public unsafe static void* ddn(GlobalCharPool* l, int size)
+    public unsafe static void* TakeFromPool(GlobalCharPool* l, int size)
     {
         if (l->Block != null && l->Next + size <= l->Block + l->Size) {
             sbyte* result = l->Next;
@@ -52,7 +52,7 @@ internal partial class Module
     /// Loads the translate line: character i of it encodes character 32 + i. Bytes the line does
     /// not name stand for themselves.
     /// </summary>
-    public unsafe static void dea(Translators* l, sbyte* translatefile)
+    public unsafe static void LoadTranslators(Translators* l, sbyte* translatefile)
     {
         l->Decode = (sbyte*)Module.dha(256u);
         l->Encode = (sbyte*)Module.dha(256u);
@@ -70,7 +70,7 @@ internal partial class Module
     /// <summary>
     /// Decodes len bytes of a field into a new NUL-terminated copy.
     /// </summary>
-    public unsafe static sbyte* ddy(Translators* l, sbyte* field, int len)
+    public unsafe static sbyte* DecodeField(Translators* l, sbyte* field, int len)
     {
         sbyte* result = (sbyte*)Module.dha((uint)len + 1u);
         for (int i = 0; i < len; i += 1) {
@@ -81,7 +81,7 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Encodes a string in place, the inverse of ddy.
+    /// Encodes a string in place, the inverse of DecodeField.
     /// </summary>
     public unsafe static void EncodeField(Translators* l, sbyte* field, int len)
     {
@@ -93,7 +93,7 @@ internal partial class Module
     /// <summary>
     /// Formats the date into its own 11-byte buffer as YYYY-MM-DD.
     /// </summary>
-    public unsafe static sbyte* crt(Directory.drq_date* l)
+    public unsafe static sbyte* FormatDate(Directory.drq_date* l)
     {
         byte[] text = Encoding.ASCII.GetBytes(string.Format("{0:D4}-{1:D2}-{2:D2}", l->Year, l->Month, l->Day));
         Marshal.Copy(text, 0, (nint)l->Text, 10);
@@ -102,7 +102,7 @@ internal partial class Module
         return l->Text;
     }
 
-    public unsafe static sbyte* cpw(Directory* l)
+    public unsafe static sbyte* GetModificationNumber(Directory* l)
     {
         return l->ModificationNumber;
     }
@@ -129,7 +129,7 @@ internal partial class Module
         return directory;
     }
 
-    public unsafe static sbyte* cpv(Directory* l)
+    public unsafe static sbyte* GetProvinces(Directory* l)
     {
         return l->Provinces;
     }
@@ -237,7 +237,7 @@ internal partial class Module
         // The street types the records hold, each between spaces, for an address's words.
         System.Collections.Generic.HashSet<string> types = new System.Collections.Generic.HashSet<string>();
         for (int i = 0; i < count; i += 1) {
-            sbyte* type = ddy(l->Translate, l->Records + i * DirectoryRecordLength + 11, 6);
+            sbyte* type = DecodeField(l->Translate, l->Records + i * DirectoryRecordLength + 11, 6);
             types.Add(Text(type).Trim());
             Module.delete(type);
         }
@@ -266,7 +266,7 @@ internal partial class Module
     /// </summary>
     public unsafe static void CopyField(Directory* l, sbyte* record, int offset, int len, sbyte* target)
     {
-        sbyte* decoded = ddy(l->Translate, record + offset, len);
+        sbyte* decoded = DecodeField(l->Translate, record + offset, len);
         sbyte* trimmed = strtrim(decoded, len);
         Module.trim(trimmed);
         Module.strcpy(target, trimmed);
@@ -321,7 +321,7 @@ internal partial class Module
     /// <summary>
     /// Every record of a postal code (spaces left out, any case), as a list of CPC_entry.
     /// </summary>
-    public unsafe static am* cpf(Directory* l, sbyte* postalcode)
+    public unsafe static am* GetEntriesForPostalCode(Directory* l, sbyte* postalcode)
     {
         am* list = Module.cqg((am*)Module.@new((uint)sizeof(am)));
         int count;
@@ -368,7 +368,7 @@ internal partial class Module
     /// Writes a copy of the directory file with the expiry date (its digits, YYYYMMDD) in the
     /// header; without an expiry date the copy is unchanged. False when a file cannot be opened.
     /// </summary>
-    public unsafe static bool cma(Directory* l, sbyte* originalfile, sbyte* outputfile, sbyte* expiry)
+    public unsafe static bool WriteDirectory(Directory* l, sbyte* originalfile, sbyte* outputfile, sbyte* expiry)
     {
         sbyte* read = stackalloc sbyte[3] { 114, 98, 0 };
         sbyte* write = stackalloc sbyte[3] { 119, 98, 0 };
@@ -438,7 +438,7 @@ internal partial class Module
     /// <summary>
     /// Words in front of an address that are not part of it, such as ATTN or C/O.
     /// </summary>
-    public unsafe static bool isdeletable_old(sbyte* word)
+    public unsafe static bool isdeletable(sbyte* word)
     {
         string text = new string(word).ToUpperInvariant();
 
@@ -464,7 +464,7 @@ internal partial class Module
     /// lower at the same place maps to it (13 pairs at most). Copies of both strings stay in b7 and
     /// c7.
     /// </summary>
-    public unsafe static void cvy(FT06* l, byte* lower, byte* upper)
+    public unsafe static void SetAccents(FT06* l, byte* lower, byte* upper)
     {
         Module.memset((byte*)l + 752, 0, 30u);
         int n = 0;

@@ -107,7 +107,7 @@ internal partial class Module
     /// <summary>
     /// Returns word n of ft02, counting from 0.
     /// </summary>
-    public unsafe static FT02s* cza(iw* l, int n)
+    public unsafe static FT02s* GetWord(iw* l, int n)
     {
         return (FT02s*)ListNode(l, n, 32);
     }
@@ -125,7 +125,7 @@ internal partial class Module
     /// <summary>
     /// Returns field n of the list, counting from 0.
     /// </summary>
-    public unsafe static DRQ_IField* csp(cz* l, int n)
+    public unsafe static DRQ_IField* GetField(cz* l, int n)
     {
         return (DRQ_IField*)ListNode(l, n, 8);
     }
@@ -188,11 +188,11 @@ internal partial class Module
     /// <summary>
     /// Writes each named value of the list, indented by position.
     /// </summary>
-    public unsafe static void cwj(Value* l, int position, std.af* ofile)
+    public unsafe static void cwj(Value* l, int position, std.ofstream* ofile)
     {
         for (ValueS* value = *(ValueS**)l; value != null; value = *(ValueS**)((nint)value + 16)) {
             for (int i = 0; i < position; i += 1) {
-                Module.dho((std.ab*)ofile, 32);
+                Module.put((std.ostream*)ofile, 32);
             }
 
             Module.cwk(value, position, ofile);
@@ -229,7 +229,7 @@ internal partial class Module
     /// <summary>
     /// True when the word is a number.
     /// </summary>
-    public unsafe static bool cut(sbyte* word)
+    public unsafe static bool IsNumeric(sbyte* word)
     {
         if (word == null || *word == 0) {
             return false;

@@ -10,7 +10,7 @@ internal partial class Module
     /// <summary>Lines on one report page, its heading included.</summary>
     public const int ReportPageLength = 50;
 
-    public unsafe static void dcl(FT20* l, FT00* ft00, int optimize, sbyte runtype, sbyte rural)
+    public unsafe static void PrintReports(FT20* l, FT00* ft00, int optimize, sbyte runtype, sbyte rural)
     {
         FT06* s = ft00->Settings;
         List<string> settings = RunSettings(optimize, runtype, rural, s);
@@ -45,7 +45,7 @@ internal partial class Module
         }
     }
 
-    public unsafe static void dcw(FT20* l, FT00* ft00)
+    public unsafe static void PrintRunSummary(FT20* l, FT00* ft00)
     {
         System.Console.Out.WriteLine("RUN SUMMARY");
         foreach (string line in RunFigures(l)) {
@@ -58,7 +58,7 @@ internal partial class Module
     /// </summary>
     public unsafe static void dce(report* l)
     {
-        std.af* stream = (std.af*)l->Stream;
+        std.ofstream* stream = (std.ofstream*)l->Stream;
         if (stream != null) {
             Module.dhb(stream);
             Module.delete(stream);
@@ -84,12 +84,12 @@ internal partial class Module
         // The settings hold a Windows separator; here '/' joins directory and file name.
         string path = folder.Length == 0 ? name : folder.TrimEnd('/') + "/" + name;
         report* r = (report*)Module.@new((uint)sizeof(report));
-        std.af* stream = (std.af*)Module.@new((uint)sizeof(std.af));
+        std.ofstream* stream = (std.ofstream*)Module.@new((uint)sizeof(std.ofstream));
         sbyte* text = GetCharfromString(path);
-        Module.dhd(stream, text, 2, 64, 1);
+        Module.open(stream, text, 2, 64, 1);
         Module.delete(text);
-        r->Stream = (std.ab*)stream;
-        if (!Module.dhi(stream)) {
+        r->Stream = (std.ostream*)stream;
+        if (!Module.is_open(stream)) {
             Module.dci(r, 1u);
             return null;
         }
@@ -112,7 +112,7 @@ internal partial class Module
     private unsafe static void WriteReportLine(report* r, string text)
     {
         sbyte* line = GetCharfromString(text);
-        Module.dcf(r, line);
+        Module.WriteLine(r, line);
         Module.delete(line);
     }
 
@@ -248,16 +248,16 @@ internal partial class Module
     /// </summary>
     private unsafe static List<string> RunFigures(FT20* l)
     {
-        int before = l->e + l->t + l->v;
-        int after = l->g + l->u + l->w;
+        int before = l->ValidBefore + l->NeedingCorrection + l->UncorrectableBefore;
+        int after = l->ValidAfter + l->Corrected + l->UncorrectableAfter;
         return new List<string> {
-            "Records counted: " + (before + l->m + l->NotValidated),
+            "Records counted: " + (before + l->Foreign + l->NotValidated),
             string.Format(CultureInfo.InvariantCulture, "{0,-34}{1,10}{2,10}", "", "Before", "After"),
-            Row("Valid", l->e.ToString(), l->g.ToString()),
-            Row("Needing correction / corrected", l->t.ToString(), l->u.ToString()),
-            Row("Uncorrectable", l->v.ToString(), l->w.ToString()),
-            Row("Accuracy", Percent(l->e, before), Percent(l->g + l->u, after)),
-            "Foreign (US) records: " + l->m,
+            Row("Valid", l->ValidBefore.ToString(), l->ValidAfter.ToString()),
+            Row("Needing correction / corrected", l->NeedingCorrection.ToString(), l->Corrected.ToString()),
+            Row("Uncorrectable", l->UncorrectableBefore.ToString(), l->UncorrectableAfter.ToString()),
+            Row("Accuracy", Percent(l->ValidBefore, before), Percent(l->ValidAfter + l->Corrected, after)),
+            "Foreign (US) records: " + l->Foreign,
             "Not validated: " + l->NotValidated,
             "Oversized: " + l->Oversized };
     }

@@ -194,13 +194,13 @@ internal struct FT19
 [StructLayout(LayoutKind.Explicit, Size = 312)]
 internal unsafe struct FT20
 {
-    [FieldOffset(0)] public int e;
-    [FieldOffset(4)] public int t;
-    [FieldOffset(8)] public int v;
-    [FieldOffset(12)] public int g;
-    [FieldOffset(16)] public int u;
-    [FieldOffset(20)] public int w;
-    [FieldOffset(24)] public int m;
+    [FieldOffset(0)] public int ValidBefore;
+    [FieldOffset(4)] public int NeedingCorrection;
+    [FieldOffset(8)] public int UncorrectableBefore;
+    [FieldOffset(12)] public int ValidAfter;
+    [FieldOffset(16)] public int Corrected;
+    [FieldOffset(20)] public int UncorrectableAfter;
+    [FieldOffset(24)] public int Foreign;
     [FieldOffset(28)] public int NotValidated;
     [FieldOffset(32)] public int Oversized;
     [FieldOffset(256)] public sbyte* Buffer;
@@ -271,7 +271,7 @@ internal unsafe struct report
 {
     [FieldOffset(8)] public int Lines;
     [FieldOffset(12)] public int Page;
-    [FieldOffset(28)] public std.ab* Stream;
+    [FieldOffset(28)] public std.ostream* Stream;
 }
 
 /// <summary>One record of the run as the reports list it.</summary>
@@ -346,9 +346,9 @@ namespace std
 {
     /// <summary>A C++ output file stream, held here as the C FILE it writes to.</summary>
     [StructLayout(LayoutKind.Explicit, Size = 8)]
-    internal unsafe struct af { [FieldOffset(0)] public _iobuf* File; }
+    internal unsafe struct ofstream { [FieldOffset(0)] public _iobuf* File; }
     [StructLayout(LayoutKind.Explicit, Size = 8)]
-    internal unsafe struct ab { [FieldOffset(0)] public _iobuf* File; }
+    internal unsafe struct ostream { [FieldOffset(0)] public _iobuf* File; }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ad { }
     [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct bi { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct cc { }

@@ -25,7 +25,7 @@ public class VBManager
     /// </summary>
     unsafe public void Write(String OutputFile)
     {
-        Module.cma(myDirectory, Original_Path, Module.GetCharfromString(OutputFile), myExpiryDate);
+        Module.WriteDirectory(myDirectory, Original_Path, Module.GetCharfromString(OutputFile), myExpiryDate);
     }
 
 
