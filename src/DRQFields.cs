@@ -299,72 +299,72 @@ public class DRQFields : IDisposable
         {
             // The previous strings are deleted before they are replaced, so repeated calls do not
             // keep the old buffers.
-            if (ft06x->e != null)
+            if (ft06x->ReportDirectory != null)
             {
-                Module.delete(ft06x->e);
+                Module.delete(ft06x->ReportDirectory);
             }
-            ft06x->e = Module.GetCharfromString(ReportDirectory);
+            ft06x->ReportDirectory = Module.GetCharfromString(ReportDirectory);
 
             // A break field number of zero or less is stored as 0.
             if (BreakFieldNo > 0)
             {
-                ft06x->f4 = BreakFieldNo;
+                ft06x->BreakField = BreakFieldNo;
             }
             else
             {
-                ft06x->f4 = 0;
+                ft06x->BreakField = 0;
             }
 
             // A page limit of zero or less is stored as 0.
             if (MaxPages > 0)
             {
-                ft06x->f7 = MaxPages;
+                ft06x->MaxPages = MaxPages;
             }
             else
             {
-                ft06x->f7 = 0;
+                ft06x->MaxPages = 0;
             }
 
             // Unlike the two settings above, a dividend of zero or less is stored as 1, never 0.
             if (report_dividend > 0)
             {
-                ft06x->f6 = report_dividend;
+                ft06x->ReportDividend = report_dividend;
             }
             else
             {
-                ft06x->f6 = 1;
+                ft06x->ReportDividend = 1;
             }
 
-            Module.delete(ft06x->c);
-            ft06x->c = Module.GetCharfromString(InputFileDescription);
-            Module.delete(ft06x->b);
-            ft06x->b = Module.GetCharfromString(InputFileName);
-            Module.delete(ft06x->p);
-            ft06x->p = Module.GetCharfromString(CompanyName);
-            Module.delete(ft06x->p1);
-            ft06x->p1 = Module.GetCharfromString(CompanyAddress1);
-            Module.delete(ft06x->p2);
-            ft06x->p2 = Module.GetCharfromString(CompanyAddress2);
-            Module.delete(ft06x->p3);
-            ft06x->p3 = Module.GetCharfromString(CompanyCity);
-            Module.delete(ft06x->p4);
-            ft06x->p4 = Module.GetCharfromString(CompanyProvince);
-            Module.delete(ft06x->p5);
-            ft06x->p5 = Module.GetCharfromString(CompanyPostalCode);
-            Module.delete(ft06x->p6);
-            ft06x->p6 = Module.GetCharfromString(CompanyCountry);
-            ft06x->bf1 = NonAddressField1;
-            ft06x->bf2 = NonAddressField2;
+            Module.delete(ft06x->InputFileDescription);
+            ft06x->InputFileDescription = Module.GetCharfromString(InputFileDescription);
+            Module.delete(ft06x->InputFileName);
+            ft06x->InputFileName = Module.GetCharfromString(InputFileName);
+            Module.delete(ft06x->CompanyName);
+            ft06x->CompanyName = Module.GetCharfromString(CompanyName);
+            Module.delete(ft06x->CompanyAddress1);
+            ft06x->CompanyAddress1 = Module.GetCharfromString(CompanyAddress1);
+            Module.delete(ft06x->CompanyAddress2);
+            ft06x->CompanyAddress2 = Module.GetCharfromString(CompanyAddress2);
+            Module.delete(ft06x->CompanyCity);
+            ft06x->CompanyCity = Module.GetCharfromString(CompanyCity);
+            Module.delete(ft06x->CompanyProvince);
+            ft06x->CompanyProvince = Module.GetCharfromString(CompanyProvince);
+            Module.delete(ft06x->CompanyPostalCode);
+            ft06x->CompanyPostalCode = Module.GetCharfromString(CompanyPostalCode);
+            Module.delete(ft06x->CompanyCountry);
+            ft06x->CompanyCountry = Module.GetCharfromString(CompanyCountry);
+            ft06x->NonAddressField1 = NonAddressField1;
+            ft06x->NonAddressField2 = NonAddressField2;
             ft06x->ef = 0;
             ft06x->cf = 0;
             ft06x->cf1 = 0;
             ft06x->cf2 = 0;
-            ft06x->m = (sbyte)'\\';
+            ft06x->PathSeparator = (sbyte)'\\';
             ft06x->n = 0;
-            ft06x->cf7 = printCORSUM;
-            ft06x->cf5 = printCRR;
-            ft06x->cf6 = printUCR;
-            ft06x->cf8 = printSOA;
+            ft06x->PrintSummary = printCORSUM;
+            ft06x->PrintCorrected = printCRR;
+            ft06x->PrintUncorrectable = printUCR;
+            ft06x->PrintAccuracy = printSOA;
             ft06x->p7 = 0;
             ft06x->p8 = 0;
             ft06x->p9 = 0;
@@ -454,8 +454,8 @@ public class DRQFields : IDisposable
             {
                 // LATs and UATs are copied out of ft06x before it goes to csi and the pointer is
                 // cleared. After that point these strings cannot be read.
-                this.LATs = new string(this.ft06x->b7);
-                this.UATs = new string(this.ft06x->c7);
+                this.LATs = new string(this.ft06x->LowerAccents);
+                this.UATs = new string(this.ft06x->UpperAccents);
                 FT06* local_ft06 = this.ft06x;
                 if (local_ft06 != null)
                 {

@@ -461,8 +461,8 @@ internal partial class Module
 
     /// <summary>
     /// Sets the accent pairs ProperCase1 uses: each byte of upper that differs from the byte of
-    /// lower at the same place maps to it (13 pairs at most). Copies of both strings stay in b7 and
-    /// c7.
+    /// lower at the same place maps to it (13 pairs at most). Copies of both strings stay in
+    /// LowerAccents and UpperAccents.
     /// </summary>
     public unsafe static void SetAccents(FT06* l, byte* lower, byte* upper)
     {
@@ -476,10 +476,10 @@ internal partial class Module
             }
         }
 
-        Module.delete(l->b7);
-        Module.delete(l->c7);
-        l->b7 = OwnedCopy((sbyte*)lower);
-        l->c7 = OwnedCopy((sbyte*)upper);
+        Module.delete(l->LowerAccents);
+        Module.delete(l->UpperAccents);
+        l->LowerAccents = OwnedCopy((sbyte*)lower);
+        l->UpperAccents = OwnedCopy((sbyte*)upper);
     }
 
     /// <summary>

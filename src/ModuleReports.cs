@@ -15,17 +15,17 @@ internal partial class Module
         FT06* s = ft00->Settings;
         List<string> settings = RunSettings(optimize, runtype, rural, s);
 
-        if (s->cf5) {
+        if (s->PrintCorrected) {
             l->CorrectedReport = ReplaceReport(l->CorrectedReport, s, "corrected.txt");
             WriteRecordListing(l, l->CorrectedReport, s, "CORRECTED RECORDS REPORT", 2, 3);
         }
 
-        if (s->cf6) {
+        if (s->PrintUncorrectable) {
             l->UncorrectableReport = ReplaceReport(l->UncorrectableReport, s, "uncorrectable.txt");
             WriteRecordListing(l, l->UncorrectableReport, s, "UNCORRECTABLE RECORDS REPORT", 4, 5);
         }
 
-        if (s->cf7) {
+        if (s->PrintSummary) {
             l->SummaryReport = ReplaceReport(l->SummaryReport, s, "summary.txt");
             List<string> lines = RunFigures(l);
             lines.Add("");
@@ -33,7 +33,7 @@ internal partial class Module
             WriteReportLines(l->SummaryReport, s, "CORRECTION SUMMARY", lines);
         }
 
-        if (s->cf8) {
+        if (s->PrintAccuracy) {
             l->AccuracyReport = ReplaceReport(l->AccuracyReport, s, "accuracy.txt");
             List<string> lines = new List<string> {
                 "The addresses of the input file were checked against the postal directory.",
@@ -81,7 +81,7 @@ internal partial class Module
             return null;
         }
 
-        // The settings hold a Windows separator; here '/' joins directory and file name.
+        // The settings' PathSeparator is a Windows one; here '/' joins directory and file name.
         string path = folder.Length == 0 ? name : folder.TrimEnd('/') + "/" + name;
         report* r = (report*)Module.@new((uint)sizeof(report));
         std.ofstream* stream = (std.ofstream*)Module.@new((uint)sizeof(std.ofstream));
@@ -106,7 +106,7 @@ internal partial class Module
             Module.dci(previous, 1u);
         }
 
-        return OpenReport(s->e, name);
+        return OpenReport(s->ReportDirectory, name);
     }
 
     private unsafe static void WriteReportLine(report* r, string text)
@@ -126,21 +126,21 @@ internal partial class Module
             return true;
         }
 
-        if (s->f7 > 0 && r->Page >= s->f7) {
+        if (s->MaxPages > 0 && r->Page >= s->MaxPages) {
             return false;
         }
 
         r->Page += 1;
         r->Lines = 0;
         List<string> heading = new List<string>();
-        foreach (string company in new[] { Text(s->p), Text(s->p1), Text(s->p2),
-            string.Join(" ", new[] { Text(s->p3), Text(s->p4), Text(s->p5) }.Where(t => t.Trim().Length > 0)), Text(s->p6) }) {
+        foreach (string company in new[] { Text(s->CompanyName), Text(s->CompanyAddress1), Text(s->CompanyAddress2),
+            string.Join(" ", new[] { Text(s->CompanyCity), Text(s->CompanyProvince), Text(s->CompanyPostalCode) }.Where(t => t.Trim().Length > 0)), Text(s->CompanyCountry) }) {
             if (company.Trim().Length > 0) {
                 heading.Add(company);
             }
         }
 
-        heading.Add("Input file: " + Text(s->c) + " (" + Text(s->b) + ")");
+        heading.Add("Input file: " + Text(s->InputFileDescription) + " (" + Text(s->InputFileName) + ")");
         heading.Add("Date: " + System.DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         heading.Add(title + "    Page " + r->Page);
         heading.Add("");
@@ -167,7 +167,7 @@ internal partial class Module
             return;
         }
 
-        int dividend = s->f6 > 0 ? s->f6 : 1;
+        int dividend = s->ReportDividend > 0 ? s->ReportDividend : 1;
         int selected = 0;
         int listed = 0;
         string section = null;
@@ -185,8 +185,8 @@ internal partial class Module
             string[] fields = Marshal.PtrToStringUTF8((nint)c->Fields).Split('\t');
             List<string> block = new List<string>();
             bool change = false;
-            if (s->f4 > 0) {
-                string heading = "Break field " + s->f4 + ": " + Field(fields, s->f4);
+            if (s->BreakField > 0) {
+                string heading = "Break field " + s->BreakField + ": " + Field(fields, s->BreakField);
                 change = heading != section;
                 if (change) {
                     section = heading;
@@ -198,9 +198,9 @@ internal partial class Module
             block.Add("Record " + c->Number);
             block.Add("  Input: " + Marshal.PtrToStringUTF8((nint)c->Input));
             block.Add("  Fixed: " + Marshal.PtrToStringUTF8((nint)c->Fixed));
-            if (s->bf1 > 0 || s->bf2 > 0) {
-                string other = s->bf1 > 0 ? "Field " + s->bf1 + ": " + Field(fields, s->bf1) : "";
-                other += s->bf2 > 0 ? (other.Length > 0 ? "    " : "") + "Field " + s->bf2 + ": " + Field(fields, s->bf2) : "";
+            if (s->NonAddressField1 > 0 || s->NonAddressField2 > 0) {
+                string other = s->NonAddressField1 > 0 ? "Field " + s->NonAddressField1 + ": " + Field(fields, s->NonAddressField1) : "";
+                other += s->NonAddressField2 > 0 ? (other.Length > 0 ? "    " : "") + "Field " + s->NonAddressField2 + ": " + Field(fields, s->NonAddressField2) : "";
                 block.Add("  " + other);
             }
 
