@@ -36,7 +36,7 @@ public partial class AddrManager
 
         if (ft00 == null) {
             ft00 = (FT00*)Module.@new((uint)sizeof(FT00));
-            ft00->a = Module.cti((DRQ_IFields*)Module.@new((uint)sizeof(DRQ_IFields)));
+            ft00->InputLines = Module.cti((DRQ_IFields*)Module.@new((uint)sizeof(DRQ_IFields)));
         }
 
         ft00->Settings = ft06x;
@@ -48,7 +48,7 @@ public partial class AddrManager
             ft19 = (FT19*)Module.@new((uint)sizeof(FT19));
             ft19->RunType = myRunType.Length > 0 ? (sbyte)myRunType[0] : (sbyte)'C';
             ft19->RuralCorrection = myRuralCorrection ? (sbyte)'Y' : (sbyte)'N';
-            ft19->Result = myOptimize;
+            ft19->Optimization = myOptimize;
         }
     }
 
@@ -112,7 +112,7 @@ public partial class AddrManager
         StringBuilder input = new StringBuilder();
         for (int i = 1; i <= count; i++) {
             string line = input_record[ils[i]] ?? "";
-            Module.AddField(ft00->a, line, int.Parse(ils.get_contents(i)));
+            Module.AddField(ft00->InputLines, line, int.Parse(ils.get_contents(i)));
             input.Append(input.Length > 0 && line.Length > 0 ? ", " : "").Append(line);
         }
 

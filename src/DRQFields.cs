@@ -207,7 +207,7 @@ public class DRQFields : IDisposable
             Local_am = Module.GetEntriesForPostalCode(myDirectory, PostalCode_local);
             Module.delete(PostalCode_local);
 
-            Local_array = Module.ConvertCPC_entryToCPCDirectoryEntry(Local_am->q, Local_am->b);
+            Local_array = Module.ConvertCPC_entryToCPCDirectoryEntry(Local_am->Head, Local_am->Count);
 
             return Local_array;
         }
@@ -388,12 +388,12 @@ public class DRQFields : IDisposable
         
         public unsafe void Clear()
         {
-            // The buffer at ft00->a is released before ft00 itself, because it can only be reached
-            // through ft00.
+            // The buffer at ft00->InputLines is released before ft00 itself, because it can only be
+            // reached through ft00.
             if (this.ft00 != null)
             {
                 DRQ_IFields* local_buffer;
-                local_buffer = this.ft00->a;
+                local_buffer = this.ft00->InputLines;
                 if (local_buffer != null)
                 {
                     Module.crh(local_buffer, 1);

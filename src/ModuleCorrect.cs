@@ -108,13 +108,13 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Splits the record's input lines (ft00->a, each with its line code in Kind) into upper-case
-    /// words in ft02, each with its line, offset, length and line code.
+    /// Splits the record's input lines (ft00->InputLines, each with its line code in Kind) into
+    /// upper-case words in ft02, each with its line, offset, length and line code.
     /// </summary>
     public unsafe static void SplitWords(FT00* ft00, FT02* ft02)
     {
         int line = 0;
-        for (DRQ_IField* field = ft00->a->a; field != null; field = field->c) {
+        for (DRQ_IField* field = ft00->InputLines->a; field != null; field = field->c) {
             sbyte* text = field->a;
             int i = 0;
             while (text[i] != 0) {
@@ -199,7 +199,7 @@ internal partial class Module
         // The address line's words, less the deletable ones, before or after the address.
         System.Collections.Generic.List<int> address = new System.Collections.Generic.List<int>();
         int line = 0;
-        for (DRQ_IField* field = ft00->a->a; field != null; field = field->c) {
+        for (DRQ_IField* field = ft00->InputLines->a; field != null; field = field->c) {
             if (field->Kind == 1 || field->Kind == 7) {
                 for (int i = 0; i < count; i += 1) {
                     if (words[i]->Line == line && words[i]->Type == 0) {
@@ -492,9 +492,9 @@ internal partial class Module
     }
 
     /// <summary>
-    /// Corrects the record whose input lines are in ft00->a. The fixed address goes to cpc (16
-    /// fields), the changes to messages, the postal code check to errors, the merge/purge key to
-    /// mergepurge, each word's type code to identification and the fixed lines to location.
+    /// Corrects the record whose input lines are in ft00->InputLines. The fixed address goes to cpc
+    /// (16 fields), the changes to messages, the postal code check to errors, the merge/purge key
+    /// to mergepurge, each word's type code to identification and the fixed lines to location.
     /// Returns the AddrManager.rc code.
     /// </summary>
     public unsafe static int CorrectAddress(Directory* dir, FT00* ft00, FT02* ft02, FT19* ft19, DRQ_IFields* cpc, DRQ_IFields* messages, DRQ_IFields* errors, DRQ_IFields* mergepurge, DRQ_IFields* identification, DRQ_IFields* location)

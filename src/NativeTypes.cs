@@ -61,8 +61,8 @@ internal unsafe struct Translators
 [StructLayout(LayoutKind.Explicit, Size = 24)]
 internal unsafe struct am
 {
-    [FieldOffset(0)] public Directory.CPC_entry* q;
-    [FieldOffset(8)] public int b;
+    [FieldOffset(0)] public Directory.CPC_entry* Head;
+    [FieldOffset(8)] public int Count;
     [FieldOffset(16)] public Directory.CPC_entry* Tail;
 }
 
@@ -162,7 +162,7 @@ internal unsafe struct FT02
 [StructLayout(LayoutKind.Explicit, Size = 48)]
 internal unsafe struct FT00
 {
-    [FieldOffset(0)] public DRQ_IFields* a;
+    [FieldOffset(0)] public DRQ_IFields* InputLines;
     [FieldOffset(8)] public FT06* Settings;
     [FieldOffset(16)] public FT02* Words;
     [FieldOffset(24)] public sbyte ErrorLevel;
@@ -181,13 +181,13 @@ internal unsafe struct FT00
 [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct FT19s { }
 [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ft14word { }
 
-/// <summary>The record's result: flags at +32, run type at +28, rural setting at +29.</summary>
+/// <summary>The record's run settings: run type at +28, rural setting at +29, optimization at +32.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 40)]
 internal struct FT19
 {
     [FieldOffset(28)] public sbyte RunType;
     [FieldOffset(29)] public sbyte RuralCorrection;
-    [FieldOffset(32)] public int Result;
+    [FieldOffset(32)] public int Optimization;
 }
 
 /// <summary>The run's counters and its report objects.</summary>
