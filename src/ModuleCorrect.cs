@@ -536,14 +536,14 @@ internal partial class Module
 
         // A ZIP code where the postal code stands is a foreign record; no address line is not
         // validated.
-        int result;
+        AddrManager.rc result;
         Directory.CPC_entry* best = null;
         int fewest = 0;
         StringBuilder changes = new StringBuilder();
         if (WordsOfType(ft02, ZipCodeWord).Length > 0) {
-            result = 7;
+            result = AddrManager.rc.us_record;
         } else if (kind == 0) {
-            result = 6;
+            result = AddrManager.rc.not_validated;
         } else {
             // The input's words are copied to native text once, not for every record scanned.
             sbyte*[] pooled = new sbyte*[input.Length];
@@ -561,7 +561,7 @@ internal partial class Module
                 best = FindRecord(dir, dir->Records, dir->RecordCount, kind, input, pooled, ft06, ft19, &fewest, changes);
             }
 
-            result = best == null ? 4 : fewest == 0 ? 0 : 2;
+            result = best == null ? AddrManager.rc.uncorrectable : fewest == 0 ? AddrManager.rc.valid : AddrManager.rc.corrected;
         }
 
         // The fixed address: the record's fields with the input's civic number and suite; the
@@ -616,7 +616,7 @@ internal partial class Module
             }
         }
 
-        if (line.Length > 40 && (result == 0 || result == 2 || result == 4)) {
+        if (line.Length > 40 && (result == AddrManager.rc.valid || result == AddrManager.rc.corrected || result == AddrManager.rc.uncorrectable)) {
             result += 1;
         }
 
@@ -638,6 +638,6 @@ internal partial class Module
         AddField(location, (fixedAddress[2] + " " + fixedAddress[1] + "  " + fixedAddress[15]).Trim(), 0);
         Module.delete(best);
 
-        return result;
+        return (int)result;
     }
 }

@@ -17,12 +17,12 @@ internal partial class Module
 
         if (s->PrintCorrected) {
             l->CorrectedReport = ReplaceReport(l->CorrectedReport, s, "corrected.txt");
-            WriteRecordListing(l, l->CorrectedReport, s, "CORRECTED RECORDS REPORT", 2, 3);
+            WriteRecordListing(l, l->CorrectedReport, s, "CORRECTED RECORDS REPORT", (int)AddrManager.rc.corrected, (int)AddrManager.rc.corrected_oversized);
         }
 
         if (s->PrintUncorrectable) {
             l->UncorrectableReport = ReplaceReport(l->UncorrectableReport, s, "uncorrectable.txt");
-            WriteRecordListing(l, l->UncorrectableReport, s, "UNCORRECTABLE RECORDS REPORT", 4, 5);
+            WriteRecordListing(l, l->UncorrectableReport, s, "UNCORRECTABLE RECORDS REPORT", (int)AddrManager.rc.uncorrectable, (int)AddrManager.rc.uncorrectable_oversized);
         }
 
         if (s->PrintSummary) {
