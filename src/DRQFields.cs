@@ -382,8 +382,7 @@ public class DRQFields : IDisposable
             {
                 Module.PrintRunSummary(ft20, ft00);
             }
-            int ret = 0;
-            return ret;
+            return 0;
         }
         
         public unsafe void Clear()
@@ -392,62 +391,36 @@ public class DRQFields : IDisposable
             // reached through ft00.
             if (this.ft00 != null)
             {
-                DRQ_IFields* local_buffer;
-                local_buffer = this.ft00->InputLines;
-                if (local_buffer != null)
+                if (this.ft00->InputLines != null)
                 {
-                    Module.crh(local_buffer, 1);
+                    Module.crh(this.ft00->InputLines, 1);
                 }
-                FT00* local_ft00 = this.ft00;
-                if (local_ft00 != null)
-                {
-                    Module.cri(local_ft00, 1);
-                }
+                Module.cri(this.ft00, 1);
             }
 
             if (this.ft01 != null)
             {
-                FT01* local_ft01 = this.ft01;
-                if (local_ft01 != null)
-                {
-                    Module.crj(local_ft01, 1);
-                }
+                Module.crj(this.ft01, 1);
             }
 
             if (this.ft02 != null)
             {
-                FT02* local_ft02 = this.ft02;
-                if (local_ft02 != null)
-                {
-                    Module.crk(local_ft02, 1);
-                }
+                Module.crk(this.ft02, 1);
             }
 
             if (this.ft03 != null)
             {
-                FT03* local_ft03 = this.ft03;
-                if (local_ft03 != null)
-                {
-                    Module.crl(local_ft03, 1);
-                }
+                Module.crl(this.ft03, 1);
             }
 
             if (this.ft04 != null)
             {
-                FT04* local_ft04 = this.ft04;
-                if (local_ft04 != null)
-                {
-                    Module.crm(local_ft04, 1);
-                }
+                Module.crm(this.ft04, 1);
             }
 
             if (this.ft19 != null)
             {
-                FT19* local_ft19 = this.ft19;
-                if (local_ft19 != null)
-                {
-                    Module.crn(local_ft19, 1);
-                }
+                Module.crn(this.ft19, 1);
             }
 
             if (this.ft06x != null)
@@ -456,11 +429,7 @@ public class DRQFields : IDisposable
                 // cleared. After that point these strings cannot be read.
                 this.LATs = new string(this.ft06x->LowerAccents);
                 this.UATs = new string(this.ft06x->UpperAccents);
-                FT06* local_ft06 = this.ft06x;
-                if (local_ft06 != null)
-                {
-                    Module.csi(local_ft06, 1);
-                }
+                Module.csi(this.ft06x, 1);
             }
 
             // The pointers are nulled so that a later Clear skips them.

@@ -2071,8 +2071,6 @@ internal partial class Module
         CPCDirectoryEntry cPCDirectoryEntry = null;
         int num = 0;
         CPCDirectoryEntry[] array = null;
-        cPCDirectoryEntry = null;
-        num = 0;
         // The array length comes from count, not from walking the list. If count is smaller than
         // the list, array[num] throws IndexOutOfRangeException.
         array = new CPCDirectoryEntry[count];
