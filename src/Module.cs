@@ -4711,12 +4711,12 @@ internal partial class Module
         *(int*)((nint)l + 4) = 36;
         *(int*)((nint)l + 12) = 0;
         *(int*)((nint)l + 8) = 0;
-        vl = l;
+        AtlModule = l;
 
-        // A critical section that fails to initialize is recorded in vi, so that dgf can refuse
-        // process attach.
+        // A critical section that fails to initialize is recorded in CriticalSectionFailed, so that
+        // dgf can refuse process attach.
         if (Module.csf((ATL.CComCriticalSection*)((nint)l + 16)) < 0) {
-            vi = true;
+            CriticalSectionFailed = true;
         }
 
         *(int*)((nint)l + 40) = 0;
@@ -4904,7 +4904,7 @@ internal partial class Module
         int result;
         // Reason 1, process attach, fails when the module's critical section could not be
         // initialized.
-        if (dwReason == 1 && vi) {
+        if (dwReason == 1 && CriticalSectionFailed) {
             result = 0;
         } else {
             result = 1;

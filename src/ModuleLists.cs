@@ -245,10 +245,10 @@ internal partial class Module
     }
 
     // COM registration members: no COM on these machines, so each does nothing and succeeds.
-    public static bool vi;
-    public unsafe static ATL.CAtlModule* vl;
+    public static bool CriticalSectionFailed;
+    public unsafe static ATL.CAtlModule* AtlModule;
 
-    public unsafe static void der(ATL.CAtlModule* l) { vl = null; }
+    public unsafe static void der(ATL.CAtlModule* l) { AtlModule = null; }
     public static void csd(int hr) { Marshal.ThrowExceptionForHR(hr); }
     public unsafe static void dfv(ATL.gs* l) { }
     public unsafe static void dga(ATL.gt* l) { }
