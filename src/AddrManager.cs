@@ -123,18 +123,18 @@ public partial class AddrManager
         merge_purge_buffer = NewFields();
         identification_buffer = NewFields();
         location_buffer = NewFields();
-        int result = Module.CorrectAddress(myDirectory, ft00, ft02, ft19, CPC_buffer, messages_buffer, error_code, merge_purge_buffer, identification_buffer, location_buffer);
+        rc result = Module.CorrectAddress(myDirectory, ft00, ft02, ft19, CPC_buffer, messages_buffer, error_code, merge_purge_buffer, identification_buffer, location_buffer);
         if (error_code->b == 0) {
             Module.crh(error_code, 1);
             error_code = null;
         }
 
-        current_return_code = result;
+        current_return_code = (int)result;
         if (AddToRunStatistics) {
-            CountRecord((rc)result, input.ToString(), input_record);
+            CountRecord(result, input.ToString(), input_record);
         }
 
-        return (rc)result;
+        return result;
     }
 
     /// <summary>

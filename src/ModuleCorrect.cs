@@ -497,7 +497,7 @@ internal partial class Module
     /// to mergepurge, each word's type code to identification and the fixed lines to location.
     /// Returns the AddrManager.rc code.
     /// </summary>
-    public unsafe static int CorrectAddress(Directory* dir, FT00* ft00, FT02* ft02, FT19* ft19, DRQ_IFields* cpc, DRQ_IFields* messages, DRQ_IFields* errors, DRQ_IFields* mergepurge, DRQ_IFields* identification, DRQ_IFields* location)
+    public unsafe static AddrManager.rc CorrectAddress(Directory* dir, FT00* ft00, FT02* ft02, FT19* ft19, DRQ_IFields* cpc, DRQ_IFields* messages, DRQ_IFields* errors, DRQ_IFields* mergepurge, DRQ_IFields* identification, DRQ_IFields* location)
     {
         FT06* ft06 = ft00->Settings;
         ft00->Words = ft02;
@@ -638,6 +638,6 @@ internal partial class Module
         AddField(location, (fixedAddress[2] + " " + fixedAddress[1] + "  " + fixedAddress[15]).Trim(), 0);
         Module.delete(best);
 
-        return (int)result;
+        return result;
     }
 }
